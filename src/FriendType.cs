@@ -1,0 +1,36 @@
+public enum FriendType
+{
+    /// <summary>
+    /// Bear to Squirrel take values 0 to 29, matching ItemType's first thirty.
+    /// </summary>
+    Bear,
+    Cat,
+    Cat2,
+    Cat3,
+    Cat4,
+    Deer,
+    Desertfox,
+    Dog,
+    Dog2,
+    Dog3,
+    Dog4,
+    Dog5,
+    Dog6,
+    Fox,
+    Giraffe,
+    Goat,
+    Guinea,
+    Kangaroo,
+    Lesser,
+    Lion,
+    Meerkats,
+    Mouse,
+    Panda,
+    Quark,
+    Rabbit,
+    Rabbit2,
+    Raccoon,
+    Sheep,
+    Sheep2,
+    Squirrel,
+}

@@ -1,0 +1,25 @@
+using EnumBox;
+using UnityEngine;
+
+public class TreeBerryClick : MonoBehaviour
+{
+    /// <summary>
+    /// Weighted berry table: types 2 and 3 have a 2/5 chance each and type 1 has a 1/5 chance.
+    /// </summary>
+    readonly int[] berryGet = { 2, 2, 1, 3, 3 };
+    private MyBerry myBerry;
+
+    public void ClickBerry()
+    {
+        // MyBerry is looked up once, on the first click.
+        if(myBerry == null)
+        {
+            myBerry = transform.parent.parent.Find("MyBerry").GetComponent<MyBerry>();
+        }
+        int type = berryGet[Random.Range(0, 5)];
+        InventoryMng.Instance.Value.Add(type);
+        myBerry.ShowDiff(type);
+        myBerry.ShowBerry();
+        gameObject.SetActive(false);
+    }
+}
