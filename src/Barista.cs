@@ -34,7 +34,7 @@ public class Barista : MonoBehaviour
         this.type = type;
         img.sprite = stuff.GetSprite(type.ToString());
     }
-    public void WaitAndBack(System.Action action)
+    public void WaitAndBack(System.Action action = null)
     {
         // StopAllCoroutines drops the pending action, so only the latest callback ever runs.
         if (isMove)

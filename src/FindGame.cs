@@ -22,7 +22,7 @@ public class FindGame : MonoBehaviour
     FriendType? charac;
     bool isTutorial;
     Transform tuto;
-    public void StartFind(FriendType? charac)
+    public void StartFind(FriendType? charac = null)
     {
         isTutorial = Singleton<SettingMng>.Instance.Value.IsTutorial;
         if (isTutorial)

@@ -312,7 +312,7 @@ public class Inventory : VersionSave
     {
         foreach (ItemType k in items.Keys)
         {
-            if (items[k].Meta.Option == ItemOption.PAGES)
+            if (items[k].Meta.Option == ItemOption.friend)
             {
                 if (items[k].Meta.Friend == type)
                 {

@@ -103,7 +103,7 @@ public class ItemUse : Board, IPointerClickHandler
 
         InventoryMng.Instance.Value.ForEach((type, info) =>
         {
-            if (info.Meta.Option == ItemOption.PAGES)
+            if (info.Meta.Option == ItemOption.friend)
             {
                 // A built entry is also kept in items so Close can drop the list before the next
                 // Load adds to it.

@@ -57,9 +57,9 @@ public class MyItemBoard : Board, IPointerClickHandler
         {
             if(info.Meta.Count > 0)
             {
-                // An OnlyFriend item is listed only for its own friend. The return skips just that
+                // A stat item is listed only for its own friend. The return skips just that
                 // item.
-                if (info.Meta.Option == ItemOption.OnlyFriend && info.Meta.Friend != friendInfo.Type)
+                if (info.Meta.Option == ItemOption.stat && info.Meta.Friend != friendInfo.Type)
                 {
                     return;
                 }

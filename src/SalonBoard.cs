@@ -1,11 +1,9 @@
-using EnumBox;
 using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.U2D;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Stores;
 /// <summary>
 /// Hair salon minigame: each round cuts a customer's hair, then dyes it by mixing colours or
 /// blow-dries it, over five rounds with three allowed mistakes.

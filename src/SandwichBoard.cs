@@ -1,10 +1,8 @@
-using EnumBox;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.U2D;
 using UnityEngine.UI;
-using Stores;
 
 /// <summary>
 /// Sandwich minigame with four levels. Ingredients fall, and stacking them in the order's sequence

@@ -1,4 +1,3 @@
-using EnumBox;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,7 +14,7 @@ public class ShopMng : MonoBehaviour
 
     void Start()
     {
-        star = Stores.StoreMng.Instance.Value.Star.Level;
+        star = StoreMng.Instance.Value.Star.Level;
 
         for (int i = 0; i < 7; i++)
         {

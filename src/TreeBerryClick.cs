@@ -1,4 +1,3 @@
-using EnumBox;
 using UnityEngine;
 
 public class TreeBerryClick : MonoBehaviour

@@ -100,7 +100,7 @@ public class TreeMenuSelect : Board, IPointerClickHandler
     public void ChooseMat(int mat)
     {
         int num = mat;
-        if (curMenu.Meta.Eat == MenuEat.Sweet)
+        if (curMenu.Meta.Eat == EatType.Eat)
             mat += 3;
         else
             num += 3;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AdMobMng : MonoBehaviour
+{
+    public Parttime option;
+}

@@ -1,0 +1,7 @@
+public enum Parttime
+{
+    Babysitter,
+    Sandwich,
+    Delivery,
+    Salon,
+}

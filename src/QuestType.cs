@@ -1,0 +1,8 @@
+public enum QuestType
+{
+    Tree,
+    Babysitter,
+    Sandwich,
+    Delivery,
+    Salon,
+}
