@@ -69,7 +69,13 @@ namespace UnityEngine
         public static string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 
-        public static void Register(string path, Object prefab) { prefabs[path] = prefab; }
+        /// <summary>Makes the object a prefab asset at that path: it leaves the scene, as an asset is not in one.</summary>
+        public static void Register(string path, Object prefab)
+        {
+            prefabs[path] = prefab;
+            GameObject go = prefab as GameObject ?? (prefab as Component)?.gameObject;
+            if (go != null) Scene.roots.Remove(go.transform.root);
+        }
         public static void ClearRegistered() { prefabs.Clear(); }
 
         public static Object Load(string path) => Load<Object>(path);
