@@ -134,7 +134,7 @@ public class MyItemBoard : Board, IPointerClickHandler
             // The label is found by name: Unity names the instantiated page "PagesMyitem(Clone)",
             // and each item child is named after its type.
             transform.Find("PagesMyitem(Clone)").transform.Find(itemInfo.Meta.Type.ToString())
-                .GetComponentInChildren<Text>().text = itemInfo.Meta.Count.ToString();
+                .GetComponentInChildren<Text>().text = itemInfo.Cnt.ToString();
         }
         // Updates the friend panel so the raised traits show right away.
         friendInfoObj.LoadStatus();

@@ -86,15 +86,15 @@ public class StarInfo : VersionSave
     }
 
     /// <summary>
-    /// Counts one completion; at exactly the goal and below level 7 moves up a rank and returns
-    /// true.
+    /// Counts one completion; at exactly the goal and below the last level, 6, moves up a rank and
+    /// returns true.
     /// </summary>
     public bool AddDone()
     {
         done++;
         if (condition == done)
         {
-            if (Level < 7)
+            if (Level < 6)
             {
                 UpgradeLevel();
                 StoreMng.Instance.Save();
