@@ -101,7 +101,7 @@ public class FindGame : MonoBehaviour
     void Close()
     {
         gameObject.SetActive(false);
-        foreach (var btn in GetComponentsInChildren<Button>())
+        foreach (var btn in GetComponentsInChildren<Button>(true))
             btn.interactable = true;
         // Reset for the next round, since StartFind does not move the rope.
         rope.localPosition = new Vector2(0, 300);
