@@ -292,8 +292,8 @@ public class BabysitterBoard : MonoBehaviour
 				}
 			}
 			bubbleChoice = tmp;
-			// The game is lost only when every baby is out and the pool is empty.
-			if(bubbleChoice.Length == 0)
+			// The game is lost only when every baby is out.
+			if(babyOut[0] == outCnt && babyOut[1] == outCnt && babyOut[2] == outCnt)
 			{
 				
 				FailGame();	
