@@ -134,13 +134,13 @@ public class TreeBoard : MonoBehaviour
         int pickFrd = Random.Range(0, 2);
         int toWhere = Random.Range(0, 5);
 
-        treeBubble.transform.GetChild(pickFrd).GetComponentInChildren<Text>().text = give[toWhere];
+        treeBubble.transform.GetChild(pickFrd).GetComponentInChildren<Text>(true).text = give[toWhere];
         treeBubble.transform.GetChild(pickFrd).gameObject.SetActive(true);
 
         StartCoroutine(WaitSeconds(3, () =>
         {
             treeBubble.transform.GetChild(pickFrd).gameObject.SetActive(false);
-            treeBubble.transform.GetChild(pickFrd).GetComponentInChildren<Text>().text = "";
+            treeBubble.transform.GetChild(pickFrd).GetComponentInChildren<Text>(true).text = "";
         }));
     }
 

@@ -21,8 +21,9 @@ public class TreeMng : MonoBehaviour
     {
         treeBoard.Close();
         treeFrdSelect.Close();
-        // The friend picker is reopened after Close, leaving it as the first panel seen.
+        // The friend picker is reopened and refilled after Close, leaving it as the first panel seen.
         treeFrdSelect.gameObject.SetActive(true);
+        treeFrdSelect.Load();
         treeMenuSelect.PerfactClose();
     }
 }
