@@ -282,7 +282,7 @@ public class MakeBoard : Board, IPointerClickHandler
                 hasChange = true;
             }
 
-            mat.GetComponentInChildren<Text>().text = mat.info.Cnt.ToString();
+            mat.GetComponentInChildren<Text>(true).text = mat.info.Cnt.ToString();
         }
         
 
