@@ -31,6 +31,7 @@ public class OrderMng : Singleton<OrderMng>
             now.who.OrderGet();
         else
             now.who.WrongOrderGet();
+        while (!ok && Front() != null && Front().who == now.who) orderQue.Dequeue();
         Bill tmp = Front();
         // Only when the front belongs to a new customer do the line and bubbles move; a second
         // bill from the same customer is shown by OrderGet.
