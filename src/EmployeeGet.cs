@@ -32,6 +32,7 @@ public class EmployeeGet : MonoBehaviour
             item.gameObject.SetActive(true);
             ItemMeta statItem = ItemMng.Instance.RandomStatItem();
             this.item.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(ItemOption.stat, statItem.Type));
+            InventoryMng.Instance.Value.Add(statItem.Type);
             SetText("\n\n\n를 얻어왔어요!");
         }
     }

@@ -197,6 +197,7 @@ public class CafeTests : GameTest
         Assert.Equal(200 + Math.Max(pay, 0), Berry);
         if (pay == 0) return;
         Assert.Equal(pay < 0, employGet.transform.Find("Item").gameObject.activeSelf);
+        Assert.Equal(pay < 0 ? 1 : 0, Singleton<InventoryMng>.Instance.Value.CountItem() - 2); // the stat item brought, beside Dog and Rabbit
     }
 
     [Fact]
