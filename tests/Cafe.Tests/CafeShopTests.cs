@@ -26,42 +26,32 @@ public class CafeShopTests : GameTest
 
     // ---- cafe_scene, as far as the shops reach it ----
 
-    static GameObject Node(Transform parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.AddComponent<RectTransform>();
-        if (parent != null) go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    static Text Label(Transform parent, string name) => Node(parent, name).AddComponent<Text>();
     string TextAt(string path) => panel.transform.Find(path).GetComponent<Text>().text;
     bool Shown(string path) => panel.transform.Find(path).gameObject.activeSelf;
 
     static CafeMng BuildCafe()
     {
-        GameObject root = Node(null, "CafeMng", false);
+        GameObject root = Ui(null, "CafeMng", false);
         CafeMng mng = root.AddComponent<CafeMng>();
-        mng.customerMng = Node(null, "CustomerMng").AddComponent<CustomerMng>();
-        mng.employeeGet = Node(null, "EmployeeGet");
-        mng.starShow1 = Node(null, "StarShow1").AddComponent<StarShow>();
-        mng.starShow2 = Node(null, "StarShow2").AddComponent<StarShow>();
+        mng.customerMng = Ui(null, "CustomerMng").AddComponent<CustomerMng>();
+        mng.employeeGet = Ui(null, "EmployeeGet");
+        mng.starShow1 = Ui(null, "StarShow1").AddComponent<StarShow>();
+        mng.starShow2 = Ui(null, "StarShow2").AddComponent<StarShow>();
         mng.starShow1.gameObject.AddComponent<Image>();
         mng.starShow2.gameObject.AddComponent<Image>();
         mng.cafeGos = new List<CafeGO>();
         for (int i = 0; i < 3; i++)
         {
-            CafeGO cafe = Node(null, "Cafe" + i).AddComponent<CafeGO>();
+            CafeGO cafe = Ui(null, "Cafe" + i).AddComponent<CafeGO>();
             cafe.type = (CafeType)i;
             cafe.stuffs = new SpriteAtlas();
-            Transform floors = Node(cafe.transform, "Floors").transform;
-            cafe.floors = new List<Transform> { Node(floors, "F0").transform, Node(floors, "F1").transform, Node(floors, "F2").transform };
-            cafe.stairs = new List<GameObject> { Node(cafe.transform, "Stair0", false), Node(cafe.transform, "Stair1", false) };
-            cafe.barista = Node(cafe.transform, "Barista").AddComponent<Image>();
+            Transform floors = Ui(cafe.transform, "Floors").transform;
+            cafe.floors = new List<Transform> { Ui(floors, "F0").transform, Ui(floors, "F1").transform, Ui(floors, "F2").transform };
+            cafe.stairs = new List<GameObject> { Ui(cafe.transform, "Stair0", false), Ui(cafe.transform, "Stair1", false) };
+            cafe.barista = Ui(cafe.transform, "Barista").AddComponent<Image>();
             cafe.facilities = new List<CafeGO.FacilityGO>();
             foreach (FacilityType t in new[] { FacilityType.WindowDeco00, FacilityType.WindowDeco01 })
-                cafe.facilities.Add(new CafeGO.FacilityGO { type = t, floor = 0, go = new List<GameObject> { Node(cafe.floors[0], t.ToString(), false) } });
+                cafe.facilities.Add(new CafeGO.FacilityGO { type = t, floor = 0, go = new List<GameObject> { Ui(cafe.floors[0], t.ToString(), false) } });
             mng.cafeGos.Add(cafe);
         }
         root.SetActive(true);
@@ -71,12 +61,12 @@ public class CafeShopTests : GameTest
     /// <summary>A closed shop panel with its berry counter; returns its board, which the panel's button opens.</summary>
     GameObject Panel(string name)
     {
-        panel = Node(null, name, false);
-        GameObject berry = Node(panel.transform, "MyBerry");
-        Label(Node(berry.transform, "Value").transform, "Text");
-        Label(Node(berry.transform, "Diff").transform, "Text");
+        panel = Ui(null, name, false);
+        GameObject berry = Ui(panel.transform, "MyBerry");
+        Ui<Text>(Ui(berry.transform, "Value").transform, "Text");
+        Ui<Text>(Ui(berry.transform, "Diff").transform, "Text");
         berry.AddComponent<MyBerry>();
-        return Node(panel.transform, "Board");
+        return Ui(panel.transform, "Board");
     }
 
     void SwitchTo(CafeType type)
@@ -103,19 +93,19 @@ public class CafeShopTests : GameTest
     MatShopBoard OpenMatShop()
     {
         GameObject boardGo = Panel("MatShop");
-        Label(boardGo.transform, "DiscountText");
-        Node(boardGo.transform, "Discount");
-        Node(boardGo.transform, "Content");
+        Ui<Text>(boardGo.transform, "DiscountText");
+        Ui(boardGo.transform, "Discount");
+        Ui(boardGo.transform, "Content");
         MatShopBoard board = boardGo.AddComponent<MatShopBoard>();
         board.cafeMng = cafeMng;
         board.stuff = new SpriteAtlas();
-        GameObject buy = Node(panel.transform, "Buy");
-        Node(buy.transform, "NoBerry");
-        Label(buy.transform, "Cost");
-        Label(buy.transform, "Cnt");
+        GameObject buy = Ui(panel.transform, "Buy");
+        Ui(buy.transform, "NoBerry");
+        Ui<Text>(buy.transform, "Cost");
+        Ui<Text>(buy.transform, "Cnt");
         buy.AddComponent<MatBuy>();
-        Node(panel.transform, "MyMats").AddComponent<MyMatsBoard>().cafeMng = cafeMng;
-        GameObject page = Node(null, "PagesMymat");
+        Ui(panel.transform, "MyMats").AddComponent<MyMatsBoard>().cafeMng = cafeMng;
+        GameObject page = Ui(null, "PagesMymat");
         page.GetComponent<RectTransform>().sizeDelta = new Vector2(1300, 400);
         Resources.Register(MyMatsBoard.prefabPath, page);
         panel.SetActive(true);
@@ -232,11 +222,11 @@ public class CafeShopTests : GameTest
     CafeShopBoard OpenCafeShop()
     {
         GameObject boardGo = Panel("CafeShop");
-        GameObject bill = Node(boardGo.transform, "Bill");
-        Node(bill.transform, "Stuff").AddComponent<Image>();
-        Label(bill.transform, "Cost");
-        for (int i = 0; i < 3; i++) Node(boardGo.transform, "Cafe" + i + "Sign").AddComponent<Image>();
-        Node(boardGo.transform, "NoBerry");
+        GameObject bill = Ui(boardGo.transform, "Bill");
+        Ui(bill.transform, "Stuff").AddComponent<Image>();
+        Ui<Text>(bill.transform, "Cost");
+        for (int i = 0; i < 3; i++) Ui(boardGo.transform, "Cafe" + i + "Sign").AddComponent<Image>();
+        Ui(boardGo.transform, "NoBerry");
         CafeShopBoard board = boardGo.AddComponent<CafeShopBoard>();
         board.cafeMng = cafeMng;
         board.stuffs = new SpriteAtlas();
@@ -279,10 +269,10 @@ public class CafeShopTests : GameTest
 
     static GameObject FacilityTile(string kind)
     {
-        GameObject tile = Node(null, "Facility" + kind);
+        GameObject tile = Ui(null, "Facility" + kind);
         tile.GetComponent<RectTransform>().sizeDelta = new Vector2(460, 300);
-        Node(tile.transform, "Img").AddComponent<Image>();
-        Label(Node(tile.transform, "Btn" + kind).transform, "Label");
+        Ui(tile.transform, "Img").AddComponent<Image>();
+        Ui<Text>(Ui(tile.transform, "Btn" + kind).transform, "Label");
         tile.AddComponent<FacilityUI>();
         tile.AddComponent<FacilityBill>();
         return tile;
@@ -292,18 +282,18 @@ public class CafeShopTests : GameTest
     {
         foreach (string kind in new[] { "Buy", "Use", "Used" }) Resources.Register("prefab/facility/Facility" + kind, FacilityTile(kind));
         GameObject boardGo = Panel("FacilityShop");
-        GameObject bill = Node(boardGo.transform, "Bill");
-        Node(bill.transform, "Stuff").AddComponent<Image>();
-        foreach (string n in new[] { "BtnYes", "BtnNo", "BtnYesChk", "BtnNoChk" }) Node(bill.transform, n);
-        GameObject upgrade = Node(boardGo.transform, "Upgrade");
-        Label(bill.transform, "Cost");
-        Label(upgrade.transform, "Num");
-        Label(upgrade.transform, "Cost");
-        Node(boardGo.transform, "Need");
-        Node(boardGo.transform, "NoBerry");
-        Transform floor = Node(boardGo.transform, "Floor").transform;
-        for (int i = 0; i < 3; i++) { Node(floor, i + "a"); Node(floor, i + "d"); }
-        Node(Node(boardGo.transform, "Scroll").transform, "Content");
+        GameObject bill = Ui(boardGo.transform, "Bill");
+        Ui(bill.transform, "Stuff").AddComponent<Image>();
+        foreach (string n in new[] { "BtnYes", "BtnNo", "BtnYesChk", "BtnNoChk" }) Ui(bill.transform, n);
+        GameObject upgrade = Ui(boardGo.transform, "Upgrade");
+        Ui<Text>(bill.transform, "Cost");
+        Ui<Text>(upgrade.transform, "Num");
+        Ui<Text>(upgrade.transform, "Cost");
+        Ui(boardGo.transform, "Need");
+        Ui(boardGo.transform, "NoBerry");
+        Transform floor = Ui(boardGo.transform, "Floor").transform;
+        for (int i = 0; i < 3; i++) { Ui(floor, i + "a"); Ui(floor, i + "d"); }
+        Ui(Ui(boardGo.transform, "Scroll").transform, "Content");
         FacilityShopBoard board = boardGo.AddComponent<FacilityShopBoard>();
         board.cafeMng = cafeMng;
         panel.SetActive(true);
@@ -430,12 +420,12 @@ public class CafeShopTests : GameTest
     public void J10_EmployeeShopPagesThroughTheFourAndHiresForThePrice()
     {
         GameObject boardGo = Panel("EmployShop");
-        Transform closed = Node(boardGo.transform, "Closed").transform, open = Node(boardGo.transform, "Open").transform;
-        Node(closed, "Img").AddComponent<Image>();
-        Node(open, "Img").AddComponent<Image>();
-        Label(open, "Info");
-        Button employ = Node(open, "BtnEmploy").AddComponent<Button>();
-        Label(employ.transform, "Label");
+        Transform closed = Ui(boardGo.transform, "Closed").transform, open = Ui(boardGo.transform, "Open").transform;
+        Ui(closed, "Img").AddComponent<Image>();
+        Ui(open, "Img").AddComponent<Image>();
+        Ui<Text>(open, "Info");
+        Button employ = Ui(open, "BtnEmploy").AddComponent<Button>();
+        Ui<Text>(employ.transform, "Label");
         EmployShopBoard board = boardGo.AddComponent<EmployShopBoard>();
         panel.SetActive(true);
         board.Load();
@@ -483,12 +473,12 @@ public class CafeShopTests : GameTest
     {
         Store.Add(Singleton<EmployeeMng>.Instance.GetEmployeeInfo(EmployeeType.B));
         Store.Add(Singleton<EmployeeMng>.Instance.GetEmployeeInfo(EmployeeType.D));
-        GameObject make = Node(null, "Make");
-        GameObject baristaGo = Node(make.transform, "BaristaObj");
+        GameObject make = Ui(null, "Make");
+        GameObject baristaGo = Ui(make.transform, "BaristaObj");
         baristaGo.AddComponent<Image>();
         baristaGo.AddComponent<Barista>().stuff = new SpriteAtlas();
-        GameObject boardGo = Node(make.transform, "ChangeBarista", false);
-        Transform content = Node(boardGo.transform, "Content").transform;
+        GameObject boardGo = Ui(make.transform, "ChangeBarista", false);
+        Transform content = Ui(boardGo.transform, "Content").transform;
         ChangeBarista board = boardGo.AddComponent<ChangeBarista>();
         board.cafeMng = cafeMng;
         board.stuff = new SpriteAtlas();

@@ -18,32 +18,24 @@ public class FindTests : GameTest
     GetCharExist exist;
     Transform tuto;
 
-    static GameObject Child(Transform parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        return go;
-    }
-
     static GameObject Panel(Transform parent, string name)
     {
-        GameObject go = Child(parent, name, false);
-        Child(go.transform, "Text").AddComponent<Text>();
+        GameObject go = Ui(parent, name, false);
+        Ui(go.transform, "Text").AddComponent<Text>();
         return go;
     }
 
     /// <summary>The dialog of a won friend: Char and the Conver steps; step 1 shows the name, step 2 the item.</summary>
     static GameObject Dialog(Transform parent, string name, int steps)
     {
-        GameObject go = Child(parent, name, false);
-        Child(go.transform, "Char").AddComponent<Image>();
-        Transform conver = Child(go.transform, "Conver").transform;
+        GameObject go = Ui(parent, name, false);
+        Ui(go.transform, "Char").AddComponent<Image>();
+        Transform conver = Ui(go.transform, "Conver").transform;
         for (int i = 0; i < steps; i++)
         {
-            GameObject step = Child(conver, "Step" + i, false);
-            if (i == 1) Child(step.transform, "Name").AddComponent<Text>();
-            if (i == 2) Child(step.transform, "Item").AddComponent<Image>();
+            GameObject step = Ui(conver, "Step" + i, false);
+            if (i == 1) Ui(step.transform, "Name").AddComponent<Text>();
+            if (i == 2) Ui(step.transform, "Item").AddComponent<Image>();
         }
         return go;
     }
@@ -71,35 +63,35 @@ public class FindTests : GameTest
         Panel(find, "TimeLimit");
         Panel(find, "NeedBerry");
         Panel(find, "RopeBuy");
-        GameObject berry = Child(find, "MyBerry");
+        GameObject berry = Ui(find, "MyBerry");
         berry.AddComponent<MyBerry>();
-        Child(berry.transform, "Value").AddComponent<Text>();
-        Child(berry.transform, "Diff").AddComponent<Text>();
-        Child(find, "BtnMap").AddComponent<Button>();
-        Child(find, "Star");
-        tuto = Child(find, "Tutorial", false).transform;
-        for (int i = 0; i < 9; i++) Child(tuto, "Step" + i, false);
-        Child(find, "GiveUp", false);
+        Ui(berry.transform, "Value").AddComponent<Text>();
+        Ui(berry.transform, "Diff").AddComponent<Text>();
+        Ui(find, "BtnMap").AddComponent<Button>();
+        Ui(find, "Star");
+        tuto = Ui(find, "Tutorial", false).transform;
+        for (int i = 0; i < 9; i++) Ui(tuto, "Step" + i, false);
+        Ui(find, "GiveUp", false);
 
-        GameObject use = Child(find, "ItemUse", false);
+        GameObject use = Ui(find, "ItemUse", false);
         itemUse = use.AddComponent<ItemUse>();
-        Child(use.transform, "NeedSelect", false);
-        Child(use.transform, "None", false);
+        Ui(use.transform, "NeedSelect", false);
+        Ui(use.transform, "None", false);
 
         conver = Dialog(find, "GetCharConver", 7).AddComponent<GetCharConver>();
         conver.FindConChk = chk;
         exist = Dialog(find, "GetCharExist", 4).AddComponent<GetCharExist>();
         exist.FindConChk = chk;
 
-        GameObject rope = Child(find, "FindGame", false);
+        GameObject rope = Ui(find, "FindGame", false);
         game = rope.AddComponent<FindGame>();
         rope.AddComponent<FindGiveUp>(); // gives up the round: hides it and shows its sibling GiveUp
         game.ropefriends = new SpriteAtlas();
         game.conver = conver;
         game.exist = exist;
-        Child(rope.transform, "Rope").AddComponent<Image>().transform.localPosition = new Vector2(0, 300);
-        Child(rope.transform, "BtnLeft").AddComponent<Button>();
-        Child(rope.transform, "BtnRight").AddComponent<Button>();
+        Ui(rope.transform, "Rope").AddComponent<Image>().transform.localPosition = new Vector2(0, 300);
+        Ui(rope.transform, "BtnLeft").AddComponent<Button>();
+        Ui(rope.transform, "BtnRight").AddComponent<Button>();
 
         FindMng mng = new GameObject("FindMng").AddComponent<FindMng>();
         mng.find = chk;

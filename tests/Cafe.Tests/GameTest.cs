@@ -57,6 +57,17 @@ public abstract class GameTest : IDisposable
         return logo;
     }
 
+    /// <summary>A named UI object under the parent (a root when null), as a scene holds it.</summary>
+    protected static GameObject Ui(Transform parent, string name, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<RectTransform>().SetParent(parent, false);
+        go.SetActive(active);
+        return go;
+    }
+
+    protected static T Ui<T>(Transform parent, string name, bool active = true) where T : Component => Ui(parent, name, active).AddComponent<T>();
+
     public virtual void Dispose()
     {
         Host.Reset();

@@ -36,12 +36,7 @@ public class MiniGameTests : GameTest
         UnityEngine.Random.InitState(7);
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent?.transform, false);
-        return go;
-    }
+    static GameObject Child(GameObject parent, string name) => Ui(parent?.transform, name);
 
     static T Add<T>(GameObject parent, string name) where T : Component => Child(parent, name).AddComponent<T>();
     static bool On(Transform t, string path) => t.Find(path).gameObject.activeSelf;

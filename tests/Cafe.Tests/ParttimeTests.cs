@@ -23,12 +23,7 @@ public class ParttimeTests : GameTest
     static ParttimeData Data => Singleton<ParttimeDataMng>.Instance.Value;
     static Inventory Inv => Singleton<InventoryMng>.Instance.Value;
 
-    static GameObject Child(Component parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    static GameObject Child(Component parent, string name) => Ui(parent.transform, name);
 
     static Text TextIn(Component parent, string name) => Child(parent, name).AddComponent<Text>();
 

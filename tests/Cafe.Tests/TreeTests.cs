@@ -25,22 +25,11 @@ public class TreeTests : GameTest
         UnityEngine.Random.InitState(7);
     }
 
-    static GameObject Make(Transform parent, string name, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Make<T>(Transform parent, string name, bool active = true) where T : Component => Make(parent, name, active).AddComponent<T>();
-
     /// <summary>A bubble or label: an object with a Text below it.</summary>
     static GameObject Label(Transform parent, string name, bool active = true)
     {
-        GameObject go = Make(parent, name, active);
-        Make<Text>(go.transform, "Text");
+        GameObject go = Ui(parent, name, active);
+        Ui<Text>(go.transform, "Text");
         return go;
     }
 
@@ -73,65 +62,65 @@ public class TreeTests : GameTest
         mapMng.input = input;
         input.mapMng = mapMng;
 
-        board = Make<TreeBoard>(tree.transform, "TreeBoard");
+        board = Ui<TreeBoard>(tree.transform, "TreeBoard");
         board.treeMng = mng;
         board.input = input;
         Transform b = board.transform;
 
-        bubble = Make<TreeBubble>(b, "Bubble");
+        bubble = Ui<TreeBubble>(b, "Bubble");
         Label(bubble.transform, "Talk0", false);
         Label(bubble.transform, "Talk1", false);
-        GameObject options = Make(bubble.transform, "Options", false);
-        Make<Text>(options.transform, "Option0");
-        Make<Text>(options.transform, "Option1");
+        GameObject options = Ui(bubble.transform, "Options", false);
+        Ui<Text>(options.transform, "Option0");
+        Ui<Text>(options.transform, "Option1");
         Label(bubble.transform, "Answer", false);
-        GameObject happy = Make(bubble.transform, "Happy");
-        Make<Text>(happy.transform, "Happy0");
-        Make<Text>(happy.transform, "Happy1");
+        GameObject happy = Ui(bubble.transform, "Happy");
+        Ui<Text>(happy.transform, "Happy0");
+        Ui<Text>(happy.transform, "Happy1");
 
-        Make<Button>(b, "BtnBasket");
-        game = Make<TreeGame>(b, "RythmGame", false);
+        Ui<Button>(b, "BtnBasket");
+        game = Ui<TreeGame>(b, "RythmGame", false);
         game.stuffs = new SpriteAtlas();
         game.treeBubble = bubble;
-        Make<Image>(game.transform, "Menu");
-        Make(game.transform, "Info");
-        Make(game.transform, "Smiles");
-        Make<Image>(game.transform, "Gauge");
-        Make<Button>(game.transform, "ClickSmile");
+        Ui<Image>(game.transform, "Menu");
+        Ui(game.transform, "Info");
+        Ui(game.transform, "Smiles");
+        Ui<Image>(game.transform, "Gauge");
+        Ui<Button>(game.transform, "ClickSmile");
 
-        Movement friends = Make<Movement>(b, "Friends");
+        Movement friends = Ui<Movement>(b, "Friends");
         friends.transform.localPosition = new Vector2(1005, 408);
-        Make<Image>(friends.transform, "Friend0");
-        Make<Image>(friends.transform, "Friend1");
-        GameObject myBerry = Make(b, "MyBerry");
+        Ui<Image>(friends.transform, "Friend0");
+        Ui<Image>(friends.transform, "Friend1");
+        GameObject myBerry = Ui(b, "MyBerry");
         myBerry.AddComponent<MyBerry>();
         Label(myBerry.transform, "Total");
         Label(myBerry.transform, "Diff");
-        GameObject choose = Make(b, "ChooseFriend");
-        Make<Text>(choose.transform, "Name0");
-        Make<Text>(choose.transform, "Name1");
-        Make(b, "Pause");
-        Make(b, "BtnPause");
-        GameObject table = Make(b, "Table");
-        for (int i = 0; i < 6; i++) Make<Image>(table.transform, "Dish" + i, false);
+        GameObject choose = Ui(b, "ChooseFriend");
+        Ui<Text>(choose.transform, "Name0");
+        Ui<Text>(choose.transform, "Name1");
+        Ui(b, "Pause");
+        Ui(b, "BtnPause");
+        GameObject table = Ui(b, "Table");
+        for (int i = 0; i < 6; i++) Ui<Image>(table.transform, "Dish" + i, false);
 
-        picker = Make<TreeFriendSelect>(b, "FriendSelect");
+        picker = Ui<TreeFriendSelect>(b, "FriendSelect");
         picker.stuffs = new SpriteAtlas();
-        Make(picker.transform, "NeedSelect");
-        Make(picker.transform, "PagesFriend");
+        Ui(picker.transform, "NeedSelect");
+        Ui(picker.transform, "PagesFriend");
 
-        basket = Make<TreeMenuSelect>(b, "Basket", false);
-        GameObject check = Make(Make(basket.transform, "MenuSelect").transform, "Check");
-        for (int i = 0; i < 6; i++) Make(check.transform, "Check" + i, false);
-        Make(basket.transform, "CantChoose");
-        Make(basket.transform, "None", false);
-        Make(basket.transform, "PagesBasket");
+        basket = Ui<TreeMenuSelect>(b, "Basket", false);
+        GameObject check = Ui(Ui(basket.transform, "MenuSelect").transform, "Check");
+        for (int i = 0; i < 6; i++) Ui(check.transform, "Check" + i, false);
+        Ui(basket.transform, "CantChoose");
+        Ui(basket.transform, "None", false);
+        Ui(basket.transform, "PagesBasket");
 
         mng.treeBoard = board;
         mng.treeFrdSelect = picker;
         mng.treeMenuSelect = basket;
-        mng.starShow1 = Make<Image>(tree.transform, "Star1").gameObject.AddComponent<StarShow>();
-        mng.starShow2 = Make<Image>(tree.transform, "Star2").gameObject.AddComponent<StarShow>();
+        mng.starShow1 = Ui<Image>(tree.transform, "Star1").gameObject.AddComponent<StarShow>();
+        mng.starShow2 = Ui<Image>(tree.transform, "Star2").gameObject.AddComponent<StarShow>();
         tree.SetActive(true);
         Host.Frame();
     }

@@ -16,19 +16,9 @@ public class VillaTests : GameTest
     VillaTutorial tutorial;
     StarShow starShow;
 
-    static GameObject Ui(string name, Transform parent, bool active = true)
-    {
-        var go = new GameObject(name);
-        go.AddComponent<RectTransform>().SetParent(parent, false);
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Ui<T>(string name, Transform parent, bool active = true) where T : Component => Ui(name, parent, active).AddComponent<T>();
-
     static GameObject Prefab(string path, float width, float height)
     {
-        GameObject page = Ui(path.Split('/').Last(), null);
+        GameObject page = Ui(null, path.Split('/').Last());
         page.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
         Resources.Register(path, page);
         return page;
@@ -45,48 +35,48 @@ public class VillaTests : GameTest
         Prefab(MyFriendsBoard.prefabPath, 1056, 1000);
         Prefab(MyItemBoard.prefabPath, 800, 500);
 
-        Transform canvas = Ui("Villa", null).transform;
-        friendsBoard = Ui<MyFriendsBoard>("MyFriends", canvas);
-        starShow = Ui<StarShow>("StarShow", canvas);
+        Transform canvas = Ui(null, "Villa").transform;
+        friendsBoard = Ui<MyFriendsBoard>(canvas, "MyFriends");
+        starShow = Ui<StarShow>(canvas, "StarShow");
         starShow.gameObject.AddComponent<Image>();
-        Transform starInfo = Ui("Info", starShow.transform).transform;
-        Ui<Text>("FriendCount", starInfo);
-        Ui<Text>("Progress", starInfo);
+        Transform starInfo = Ui(starShow.transform, "Info").transform;
+        Ui<Text>(starInfo, "FriendCount");
+        Ui<Text>(starInfo, "Progress");
 
-        friendInfo = Ui<FriendInfo>("FriendInfo", canvas);
+        friendInfo = Ui<FriendInfo>(canvas, "FriendInfo");
         friendInfo.quests = new UnityEngine.U2D.SpriteAtlas();
         Transform fi = friendInfo.transform;
-        Ui<Image>("FriendPos", fi);
-        Ui<Text>("Name", fi);
-        Transform storyBtns = Ui("StoryBtn", fi).transform;
-        for (int i = 0; i < 4; i++) Ui<Button>("Story" + i, storyBtns, false);
-        Ui("StarUp", fi, false);
-        Ui<Text>("StoryText", fi);
-        Ui<Button>("BtnStory", fi);
+        Ui<Image>(fi, "FriendPos");
+        Ui<Text>(fi, "Name");
+        Transform storyBtns = Ui(fi, "StoryBtn").transform;
+        for (int i = 0; i < 4; i++) Ui<Button>(storyBtns, "Story" + i, false);
+        Ui(fi, "StarUp", false);
+        Ui<Text>(fi, "StoryText");
+        Ui<Button>(fi, "BtnStory");
         foreach (string stat in new[] { "Friendship", "Happiness", "Curiosity", "Courage", "Consider", "Confidence" })
         {
-            Ui<Text>(stat + "Text", fi);
-            Ui<Slider>(stat, fi);
+            Ui<Text>(fi, stat + "Text");
+            Ui<Slider>(fi, stat);
         }
-        Ui("PagesQuest", fi);
+        Ui(fi, "PagesQuest");
 
-        storyBoard = Ui<StoryBoard>("Story", canvas);
-        Ui<Image>("Friend", storyBoard.transform);
-        Ui<Text>("Text", Ui("Content", storyBoard.transform).transform);
+        storyBoard = Ui<StoryBoard>(canvas, "Story");
+        Ui<Image>(storyBoard.transform, "Friend");
+        Ui<Text>(Ui(storyBoard.transform, "Content").transform, "Text");
 
-        itemBoard = Ui<MyItemBoard>("MyItems", canvas, false);
-        Ui("None", itemBoard.transform, false);
-        Transform status = Ui("Status", Ui("Option", canvas).transform).transform;
-        Ui<Image>("ItemImage", status);
+        itemBoard = Ui<MyItemBoard>(canvas, "MyItems", false);
+        Ui(itemBoard.transform, "None", false);
+        Transform status = Ui(Ui(canvas, "Option").transform, "Status").transform;
+        Ui<Image>(status, "ItemImage");
         foreach (string stat in new[] { "Happiness", "Curiosity", "Courage", "Consider", "Confidence" })
-            Ui<Text>(stat + "Text", status);
+            Ui<Text>(status, stat + "Text");
 
-        tutorial = Ui<VillaTutorial>("Tutorial", canvas);
-        for (int i = 0; i < 4; i++) Ui("Step" + i, tutorial.transform, false);
+        tutorial = Ui<VillaTutorial>(canvas, "Tutorial");
+        for (int i = 0; i < 4; i++) Ui(tutorial.transform, "Step" + i, false);
 
-        map = Ui<MapMng>("Map", null, false);
+        map = Ui<MapMng>(null, "Map", false);
         map.origin = canvas.gameObject;
-        StarShow starShow1 = Ui<StarShow>("MapStar", map.transform);
+        StarShow starShow1 = Ui<StarShow>(map.transform, "MapStar");
         starShow1.gameObject.AddComponent<Image>();
 
         GameObject input = new GameObject("Input");
@@ -113,9 +103,9 @@ public class VillaTests : GameTest
 
         // The quest page prefab, registered after the scene's own PagesQuest was looked up by name.
         GameObject quest = Prefab("prefab/villa/PagesQuest", 600, 200);
-        Ui<Image>("Icon", quest.transform);
-        Ui<Text>("Goal", quest.transform);
-        Ui<Text>("Done", quest.transform);
+        Ui<Image>(quest.transform, "Icon");
+        Ui<Text>(quest.transform, "Goal");
+        Ui<Text>(quest.transform, "Done");
     }
 
     static Transform Page(Component board) =>
