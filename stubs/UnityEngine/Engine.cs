@@ -37,8 +37,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static readonly List<string> logs = new List<string>();
-        public static void Log(object message) { logs.Add(message?.ToString()); }
+        public static void Log(object message) { Console.WriteLine(message); }
     }
 
     public enum KeyCode { None, Escape }
@@ -154,7 +153,6 @@ namespace UnityEngine
             Scene.pendingDestroy.Clear();
             Resources.ClearRegistered();
             Input.held.Clear();
-            Debug.logs.Clear();
             Time.timeScale = 1;
             Time.time = 0;
             Application.quitRequested = false;
