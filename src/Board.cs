@@ -162,7 +162,7 @@ public class Board : MonoBehaviour
 	{
 		for (int i = 0, max = boards.Count; i < max; i++)
 		{
-			MaterialUI matUI = boards[i].GetComponentsInChildren<MaterialUI>().ToList().Find(m => (int)m.info.Meta.Type == last);
+			MaterialUI matUI = boards[i].GetComponentsInChildren<MaterialUI>(true).ToList().Find(m => (int)m.info.Meta.Type == last);
 			
 			if (matUI != null)
 			{

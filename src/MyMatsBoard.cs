@@ -46,7 +46,7 @@ public class MyMatsBoard : Board {
         if (items.ContainsKey(type))
         {
             // Update
-            items[type].GetComponentInChildren<UnityEngine.UI.Text>().text = items[type].info.Cnt + "";
+            items[type].GetComponentInChildren<UnityEngine.UI.Text>(true).text = items[type].info.Cnt + "";
         }
         else
         {

@@ -106,7 +106,7 @@ public class CafeShopTests : GameTest
         buy.AddComponent<MatBuy>();
         Ui(panel.transform, "MyMats").AddComponent<MyMatsBoard>().cafeMng = cafeMng;
         GameObject page = Ui(null, "PagesMymat");
-        page.GetComponent<RectTransform>().sizeDelta = new Vector2(1300, 400);
+        page.GetComponent<RectTransform>().sizeDelta = new Vector2(290, 120);   // two entries a page
         Resources.Register(MyMatsBoard.prefabPath, page);
         panel.SetActive(true);
         board.Load();
@@ -119,7 +119,7 @@ public class CafeShopTests : GameTest
         return panel.transform.Find("Buy").GetComponent<MatBuy>();
     }
 
-    MaterialUI[] Held() => panel.transform.Find("MyMats").GetComponentsInChildren<MaterialUI>();
+    MaterialUI[] Held(bool hiddenPages = true) => panel.transform.Find("MyMats").GetComponentsInChildren<MaterialUI>(hiddenPages);
 
     [Fact]
     public void J7_IngredientShopSellsAtTheDiscountAndListsWhatIsHeld()
@@ -138,7 +138,7 @@ public class CafeShopTests : GameTest
         Assert.Equal(60, Inv.Berry);
         Assert.Equal(20, Inv.Get(MaterialType.Milk).Cnt);
         Assert.Equal("60", TextAt("MyBerry/Value/Text"));
-        Assert.Contains(Held(), m => m.name == "Milk" && m.GetComponentInChildren<Text>().text == "20");
+        Assert.Contains(Held(), m => m.name == "Milk" && m.GetComponentInChildren<Text>(true).text == "20");   // on the hidden second page
 
         buy.UpCnt();
         buy.Buy();
@@ -214,7 +214,7 @@ public class CafeShopTests : GameTest
         Pick(board, MaterialType.Orange).Buy();
         Host.Frame();
         Assert.Equal(10, Held().Length);
-        Assert.Contains(Held(), m => m.name == "Orange" && m.GetComponentInChildren<Text>().text == "1");
+        Assert.Contains(Held(false), m => m.name == "Orange" && m.GetComponentInChildren<Text>().text == "1");   // its page is opened
     }
 
     // ---- J8 cafe shop ----
