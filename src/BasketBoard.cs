@@ -144,7 +144,7 @@ public class BasketBoard : Board, IPointerClickHandler
             menu.info = Singleton<InventoryMng>.Instance.Value.Get(menu.info.Meta.Type);
         }
 
-        menu.GetComponentInChildren<Text>().text = menu.info.Cnt.ToString();
+        menu.GetComponentInChildren<Text>(true).text = menu.info.Cnt.ToString();
         
         // The make screen drops ingredients that reached zero and repaginates.
         makeBoard.ChangeMatCnt();

@@ -375,10 +375,11 @@ public class CafeTests : GameTest
         MenuUI espresso = menus.Single(m => m.info.Meta.Type == MenuType.Espresso0);
         basket.OnPointerClick(new PointerEventData(espresso.gameObject));
         Assert.False(basket.transform.Find("NeedSelect").gameObject.activeSelf);
+        basket.Next();   // espresso's page is hidden
         basket.ClickGet();
         Assert.Equal(1, Singleton<InventoryMng>.Instance.Value.CountMenu(MenuType.Espresso0));
         Assert.Equal(0, Singleton<InventoryMng>.Instance.Value.CountMat(MaterialType.Bean));
-        Assert.Equal("1", espresso.GetComponentInChildren<Text>().text);
+        Assert.Equal("1", espresso.GetComponentInChildren<Text>(true).text);
         Host.Frame();
         Assert.DoesNotContain(makeBoard.GetComponentsInChildren<MaterialUI>(true), m => m.name == "Bean"); // gone from the make screen
         basket.ClickGet();
