@@ -14,6 +14,8 @@ public class FindMng : MonoBehaviour
         itemUse.Init();
         find.Init();
         find.ChkCon();
+        starShow1.Init();
+        starShow2.Init();
     }
 
     // Update is called once per frame

@@ -96,6 +96,8 @@ public class FindTests : GameTest
         FindMng mng = new GameObject("FindMng").AddComponent<FindMng>();
         mng.find = chk;
         mng.itemUse = itemUse;
+        mng.starShow1 = Ui<Image>(find, "Star1").gameObject.AddComponent<StarShow>();
+        mng.starShow2 = Ui<Image>(find, "Star2").gameObject.AddComponent<StarShow>();
         Host.Frame();
     }
 
@@ -154,6 +156,7 @@ public class FindTests : GameTest
         LoadGame(berries: 20000);
         Singleton<StoreMng>.Instance.Value.Star.StarSet(Singleton<StarMng>.Instance.Info[level]);
         OpenFind();
+        Assert.Equal(level.ToString(), chk.transform.Find("Star1").GetComponent<Image>().sprite.name);   // the badge shows the rank
         int cost = Times.FindCost;
         AssertCostOfLevel(level, cost);
         Assert.Equal(cost + "베리", TextOf("RopeBuy"));
