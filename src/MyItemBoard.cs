@@ -131,10 +131,9 @@ public class MyItemBoard : Board, IPointerClickHandler
         }
         else
         {
-            // The label is found by name: Unity names the instantiated page "PagesMyitem(Clone)",
-            // and each item child is named after its type.
-            transform.Find("PagesMyitem(Clone)").transform.Find(itemInfo.Meta.Type.ToString())
-                .GetComponentInChildren<Text>().text = itemInfo.Cnt.ToString();
+            // The label is found through the item's entry, whichever page holds it.
+            items.Find(item => item.info == itemInfo)
+                .GetComponentInChildren<Text>(true).text = itemInfo.Cnt.ToString();
         }
         // Updates the friend panel so the raised traits show right away.
         friendInfoObj.LoadStatus();

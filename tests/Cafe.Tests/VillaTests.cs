@@ -302,6 +302,19 @@ public class VillaTests : GameTest
     }
 
     [Fact]
+    public void AnItemOnALaterPageIsGivenAndTheFriendPanelFollows()
+    {
+        OpenVilla(true, FriendType.Dog);
+        Prefab(MyItemBoard.prefabPath, 170, 170);   // one entry a page
+        Friend dog = Open(FriendType.Dog);
+        itemBoard.Next();
+        Click(itemBoard, "Rabbit");
+        itemBoard.Give();
+        Assert.Equal("9", Page(itemBoard).Find("Rabbit/count").GetComponent<Text>().text);
+        Assert.Equal(dog.Status.happiness.ToString(), Find("HappinessText"));
+    }
+
+    [Fact]
     public void StatItemIsListedOnlyForItsFriend()
     {
         OpenVilla(true, FriendType.Dog, FriendType.Rabbit);
