@@ -129,11 +129,11 @@ public class OrderBoard : MonoBehaviour {
 
     public void CheckHint(MaterialType type)
     {
-        // A matching ingredient raises matGet and lights the check at its slot; any other tap
-        // lowers matGet by one.
+        // A matching ingredient whose check is not lit yet raises matGet and lights that check; any
+        // other tap lowers matGet by one.
         for(int i=0; i<mats.Count; ++i)
         {
-            if(mats[i] == type)
+            if(mats[i] == type && !hint.GetChild(mats.Count - 1).Find("Check").GetChild(i).gameObject.activeSelf)
             {
                 matGet++;
                 //1,2,3,4개일때 오브젝트를 활성화
@@ -155,8 +155,6 @@ public class OrderBoard : MonoBehaviour {
                         hint.GetChild(3).Find("Check").GetChild(i).gameObject.SetActive(true);
                         break;
                 }
-                // Returns at the first match, so a duplicate ingredient lights the same check
-                // again.
                 return;
             }
         }

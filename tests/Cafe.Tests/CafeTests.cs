@@ -143,11 +143,12 @@ public class CafeTests : GameTest
 
     void Tap(MaterialType type) => makeBoard.OnPointerClick(new PointerEventData(Card(type)));
 
-    /// <summary>Taps right ingredients of the front order and wrong ones, submits; gives the pay.</summary>
-    int Serve(int right, int wrong)
+    /// <summary>Taps right ingredients of the front order, the first again, and wrong ones, submits; gives the pay.</summary>
+    int Serve(int right, int wrong, int again = 0)
     {
         List<MaterialType> mats = Front.menu.Materials;
         foreach (MaterialType m in mats.Take(right)) Tap(m);
+        for (int i = 0; i < again; i++) Tap(mats[0]);
         foreach (MaterialType m in Singleton<MaterialMng>.Instance.Get(CafeType.Cafe0).Select(m => m.Type).Except(mats).Take(wrong)) Tap(m);
         int before = Berry;
         makeBoard.Submit();
@@ -341,7 +342,8 @@ public class CafeTests : GameTest
     [InlineData(1, 0)] // one short: 80 %
     [InlineData(0, 1)] // all right and one wrong tap: counts as one short
     [InlineData(2, 0)] // two short: nothing, the customer leaves and takes its second order with it
-    public void OrderJudgementAndPay(int short_, int wrong)
+    [InlineData(1, 0, 1)] // one short and the first tapped again: a wrong tap, nothing
+    public void OrderJudgementAndPay(int short_, int wrong, int again = 0)
     {
         UnityEngine.Random.InitState(3);
         LoadGame(false, FriendType.Dog, FriendType.Cat);
@@ -350,8 +352,8 @@ public class CafeTests : GameTest
         Customer c = WaitOrder();
         MenuMeta menu = Front.menu;
         Assert.Equal(2, Singleton<OrderMng>.Instance.Count());
-        int pay = Serve(menu.Materials.Count - short_, wrong);
-        int expected = short_ + wrong == 0 ? menu.Price : short_ + wrong == 1 ? (int)(menu.Price * 0.8f) : 0;
+        int pay = Serve(menu.Materials.Count - short_, wrong, again);
+        int expected = short_ + wrong + again == 0 ? menu.Price : short_ + wrong + again == 1 ? (int)(menu.Price * 0.8f) : 0;
         Assert.Equal(expected, pay);
         Assert.Equal(expected == 0 ? 0 : 1, Singleton<OrderMng>.Instance.Count()); // was 1 for a customer sent away: its bill stayed at the front
         Host.Run(15, 0.1f);
