@@ -217,6 +217,7 @@ public class BabysitterBoard : MonoBehaviour
 		int idx = bubbleIdx/2;
 		bubble[bubbleIdx].gameObject.SetActive(false);	
 		bubbleWait[bubbleIdx] = null;
+		bubbleStuff[bubbleIdx] = -1;
 		// Once a baby is out, a timeout costs nothing more.
 		if(babyOut[idx] != outCnt)
 		{
@@ -235,8 +236,7 @@ public class BabysitterBoard : MonoBehaviour
 		// incremented inside that condition.
 		if(bubbleStuff[idx] == stuff)
 		{
-			// A null wait means the bubble has already timed out or is paused, so the give is
-			// ignored.
+			// A null wait means the bubble is paused or its level is over, so the give is ignored.
 			if(bubbleWait[idx] != null)
 				GoodGive(idx, stuff);
 		}
@@ -247,9 +247,8 @@ public class BabysitterBoard : MonoBehaviour
 		}
 		else
 		{
-			// After the increment above, idx is the baby's second bubble, and that bubble goes
-			// back into the pool on a wrong give.
-			BadGive(babyIdx, idx);
+			// A wrong give frees no bubble, so -1 puts nothing back into the pool.
+			BadGive(babyIdx, -1);
 		}
 	}
 
@@ -301,7 +300,7 @@ public class BabysitterBoard : MonoBehaviour
 			bubble[babyIdx*2].gameObject.SetActive(false);
 			bubble[babyIdx*2+1].gameObject.SetActive(false);
 		}
-		else
+		else if(bubbleIdx >= 0)
 		{
 			bubbleChoice += bubbleIdx;
 		}
@@ -314,6 +313,7 @@ public class BabysitterBoard : MonoBehaviour
 			StopCoroutine(bubbleOn);
 		}
 		level++;		
+		DestroyBubble();
 		StartCoroutine(GameInterval());
 	}
 

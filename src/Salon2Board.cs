@@ -134,8 +134,8 @@ public class Salon2Board : MonoBehaviour
 
     public void Salon()
     {
-        // The door only works once the wash is done (process at least 4).
-        if (process < 4)
+        // The door only works once the towel step is done (process 5).
+        if (process < 5)
             return;
 
         SetInActive();

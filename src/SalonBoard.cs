@@ -187,12 +187,12 @@ public class SalonBoard : MonoBehaviour
         CheckDone();
     }
     /// <summary>
-    /// Every dryer press after the third counts as a mistake. Presses within 0.2 seconds of the
-    /// last one are ignored while the wind is showing.
+    /// Every dryer press before the cut is done or after the third counts as a mistake. Presses
+    /// within 0.2 seconds of the last one are ignored while the wind is showing.
     /// </summary>
     public void CntDryer()
     {
-        if (job != 'F' && job != 'D')
+        if ((job != 'F' && job != 'D') || cut != 0)
         {
             Fail();
             return;

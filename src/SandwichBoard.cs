@@ -108,6 +108,7 @@ public class SandwichBoard : MonoBehaviour
         if (countDown != null) StopCoroutine(countDown);
 
         stackN = 0;
+        prevIng = null;
         timeAttack.text = "";
         timeLeft = timeout;
         levelClear = false;
@@ -237,9 +238,9 @@ public class SandwichBoard : MonoBehaviour
         isPause = false;
         pause.SetActive(false);
         // isNew stays true until the first drop starts, so resuming during the intro doesn't start
-        // the game early.
-        if (!isNew) countDown = StartCoroutine(CountDown());
-        if (!isNew) dropThings = StartCoroutine(DropThings());
+        // the game early, and a finished level (levelClear) stays stopped.
+        if (!isNew && !levelClear) countDown = StartCoroutine(CountDown());
+        if (!isNew && !levelClear) dropThings = StartCoroutine(DropThings());
         {
             Movement[] children = ingredient.GetComponentsInChildren<Movement>();
             foreach (var item in children)

@@ -206,6 +206,47 @@ public class MiniGameTests : GameTest
         Assert.Equal(b / 2 + "-1", BabyFaces()[b / 2]);
     }
 
+    string Pool() => (string)typeof(BabysitterBoard).GetField("bubbleChoice", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(baby);
+
+    // A wrong give frees no bubble; a first bubble's timed-out request no longer takes the give
+    // meant for the second.
+    [Fact]
+    public void BabysitterWrongGiveFreesNoBubbleAndATimedOutRequestIsForgotten()
+    {
+        BabysitterScene();
+        Host.Frame();
+        int[] asked = { -1, -1, -1, -1, -1, -1 }, stale = { -1, -1, -1, -1, -1, -1 }, fails = new int[3];
+        bool wrongGiven = false;
+        while (!Over) // first bubbles left to time out, twice a baby at most; the rest given their item
+        {
+            var now = Bubbles();
+            for (int i = 0; i < 6; i += 2)
+                if (asked[i] >= 0 && !now.Any(x => x.bubble == i)) (stale[i], asked[i], fails[i / 2]) = (asked[i], -1, fails[i / 2] + 1);
+            foreach (var (b, item) in now)
+            {
+                if (b % 2 == 0 && asked[b] < 0 && fails[b / 2] < 2) (asked[b], stale[b]) = (item, -1); // left to time out
+                else if (b % 2 == 0 && asked[b] < 0) Give(item, b / 2);
+                else if (b % 2 == 1 && !wrongGiven && !now.Any(x => x.bubble == b - 1))
+                {
+                    Give((item + 1) % 6, b / 2);
+                    Assert.DoesNotContain(b.ToString(), Pool());
+                    (wrongGiven, fails[b / 2]) = (true, fails[b / 2] + 1);
+                }
+                else if (b % 2 == 1 && stale[b - 1] == item)
+                {
+                    string face = BabyFaces()[b / 2];
+                    Give(item, b / 2);
+                    Assert.False(bubbles.GetChild(b).gameObject.activeSelf);
+                    Assert.Equal(face, BabyFaces()[b / 2]);
+                    return;
+                }
+                else if (b % 2 == 1 && asked[b - 1] != item) Give(item, b / 2);
+            }
+            Host.Frame(0.1f);
+        }
+        Assert.Fail("no second bubble asked for a timed-out first bubble's item");
+    }
+
     // Bubbles left to time out put the babies out one by one; the game is lost only when all three are.
     [Theory]
     [InlineData(0, 0)]
@@ -337,6 +378,13 @@ public class MiniGameTests : GameTest
         Back();
         Host.Run(1.1f);
         Assert.NotEqual(clock, Clock().text);
+
+        while (!On(sandwich.transform, "Success")) PlaySandwich(); // a level cleared: paused and resumed, its clock stays stopped
+        Back();
+        Back();
+        clock = Clock().text;
+        Host.Run(1.2f);
+        Assert.Equal(clock, Clock().text);
     }
 
     [Theory]
@@ -503,7 +551,7 @@ public class MiniGameTests : GameTest
     }
 
     // One customer: nine cuts, then the dryer, or the colours, the wash next door and the dryer.
-    void ServeCustomer()
+    void ServeCustomer(Action beforeTowel = null)
     {
         string job = SalonOrder();
         Press(salon.CntCut, 9, 0.05f);
@@ -515,8 +563,9 @@ public class MiniGameTests : GameTest
             if ((mix & 2) != 0) salon.ClickBlue();
             if ((mix & 4) != 0) salon.ClickYellow();
             salon.SendMessage("Salon2");
-            if (SalonOrder() == "B" && On(salon2.transform, "Order2")) salon2.ClickBand();
+            if (On(salon2.transform, "Order2")) salon2.ClickBand();
             foreach (Action tool in new Action[] { salon2.CntWater, salon2.CntBubble, salon2.CntWater }) Press(tool, 3, 0.2f);
+            beforeTowel?.Invoke();
             Press(salon2.ClickTower, 6, 0.1f);
             salon2.Salon();
         }
@@ -567,6 +616,21 @@ public class MiniGameTests : GameTest
         salon2.CntBubble();
         Assert.Equal(0, salon.failCnt);
         AssertDone(false, 0, QuestType.Salon);
+    }
+
+    [Fact]
+    public void SalonDoorWaitsForTheTowelAndTheDryerForTheCut()
+    {
+        SalonScene();
+        UnityEngine.Random.InitState(9); // orders SY, SP, SD
+        Host.Run(2.6f);
+        while (!Over && SalonOrder() != "SD") ServeCustomer(() =>
+        {
+            salon2.Salon();
+            Assert.True(salon2.gameObject.activeSelf);
+        });
+        salon.CntDryer();
+        Assert.Equal("hit2", Hit());
     }
 
     [Theory]
