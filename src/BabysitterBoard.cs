@@ -387,8 +387,8 @@ public class BabysitterBoard : MonoBehaviour
 		isPause = false;
 		pause.SetActive(false);
 		// While isNew is set, the intro is still running and BabysitterStart will start spawning
-		// itself.
-		if(!isNew)
+		// itself; while success shows, the level is over and the next one starts it.
+		if(!isNew && !success.activeSelf)
 		{
 			bubbleOn = StartCoroutine(BubbleOn());
 		}

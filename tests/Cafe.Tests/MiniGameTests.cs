@@ -180,11 +180,20 @@ public class MiniGameTests : GameTest
 
         var perLevel = new List<int>();
         int count = 0;
+        bool pausedAtClear = false;
         GameObject success = baby.transform.Find("Success").gameObject;
         while (!Over)
         {
             count += PlayBabysitter();
             if (success.activeSelf && count > 0) { perLevel.Add(count); count = 0; }
+            if (success.activeSelf && perLevel.Count == 1 && !pausedAtClear)
+            {
+                pausedAtClear = true;
+                Back(); // paused and resumed at a level's clear: no bubble until the next level starts
+                Back();
+                Host.Run(1.3f);
+                Assert.Empty(Bubbles());
+            }
         }
         Assert.Equal(new[] { 15, 16, 17, 18, 19 }, perLevel);
         Assert.Equal("level4", BabyLevel());
