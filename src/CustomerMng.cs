@@ -83,6 +83,8 @@ public class CustomerMng : MonoBehaviour
                             customer.seat = seat;
                             // 진행
                             int table = UnityEngine.Random.Range(2, maxTable); // 자신자리 ? 그 다음 : 2
+                            // A start on a floor's first two seats moves past them, as the probe does.
+                            if (table % 10 < 2) table += 2;
                             int tableSave = table;
                             bool first = true;
                             // Linear probe that skips each floor's first two seats and wraps to 2,

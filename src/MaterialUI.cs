@@ -31,8 +31,8 @@ public class MaterialUI : UIItem
     }
 
     /// <summary>
-    /// The count is centred below the tile: half its width right of the bottom-right anchor, so x =
-    /// 100 for a 200-wide tile.
+    /// The count is centred below the tile, 12 under its bottom edge: (100, -212) for a 200x200
+    /// tile, measured from the tile's top-left pivot.
     /// </summary>
     public static MaterialUI BuildSameCnt(MaterialInfo info)
     {
@@ -56,7 +56,7 @@ public class MaterialUI : UIItem
         rect.SetParent(go.transform, false);
         rect.anchorMin = new Vector2(1, 0);
         rect.anchorMax = new Vector2(1, 0);
-        rect.localPosition = new Vector2(rectTrans.sizeDelta.x / 2, 12);
+        rect.localPosition = new Vector2(rectTrans.sizeDelta.x / 2, -rectTrans.sizeDelta.y - 12);
 
         txt.font = Resources.Load<Font>("font/NanumSquareRoundB");
         txt.text = info.Cnt.ToString();

@@ -249,8 +249,7 @@ public class MenuMng : Singleton<MenuMng>
             }
             {
                 var materials = new List<MaterialType>() { MaterialType.Lemon, MaterialType.Ade };
-                // Tagged as food, so RandomEatPick can return it and RandomDrinkPick never does.
-                menus[CafeType.Cafe2].Add(new MenuMeta(EatType.Eat, MenuType.LemonAde2, CalMenuPrice(materials), materials));
+                menus[CafeType.Cafe2].Add(new MenuMeta(EatType.Drink, MenuType.LemonAde2, CalMenuPrice(materials), materials));
             }
             {
                 var materials = new List<MaterialType>() { MaterialType.Lemon, MaterialType.Water};

@@ -45,11 +45,11 @@ public class MyItemBoard : Board, IPointerClickHandler
     }
 
     /// <summary>
-    /// The items list is cleared only in Close, so a fresh list depends on Close having run before
-    /// this.
+    /// Closes the list of an earlier friend first, so another friend can be opened over it.
     /// </summary>
     public void Load(Friend friendInfo)
     {
+        Close();
         transform.Find("None").gameObject.SetActive(false);
         isClicked = false;
         this.friendInfo = friendInfo;

@@ -179,16 +179,23 @@ public class StoryBoard : MonoBehaviour
 
     public void NextPage()
     {
-        page++;
+        // A chapter holds at most two pages; an empty second page is not shown.
+        if (page < storys.GetLength(1) - 1 && storys[story, page + 1] != null)
+        {
+            page++;
 
-        ShowStory();
+            ShowStory();
+        }
     }
 
     public void PrevPage()
     {
-        page--;
+        if (page != 0)
+        {
+            page--;
 
-        ShowStory();
+            ShowStory();
+        }
     }
 
     public void Close()

@@ -274,6 +274,7 @@ public class CafeTests : GameTest
     [InlineData(0, new[] { 1 }, 1)]        // floor full: a reserved seat
     [InlineData(1, new[] { 11 }, 11)]      // up the stairs
     [InlineData(2, new[] { 25 }, 25)]      // up twice
+    [InlineData(2, new[] { 0 }, 0)]        // every floor full, the search starting at a taken reserved seat
     public void SeatChoiceWhenFloorsFillAndTheWayUpToIt(int upgrades, int[] free, int seat)
     {
         UnityEngine.Random.InitState(7);
@@ -294,6 +295,16 @@ public class CafeTests : GameTest
         Assert.True(c == null); // stayed, went back down and out
         Assert.NotSame(c, WaitOrder()); // its seat freed: the only one the next can take
         Assert.True(isSeat[seat]);
+    }
+
+    [Fact]
+    public void ThirdCafeServesLemonadeAsADrink()
+    {
+        StartLogo();
+        var drinks = Enumerable.Range(0, 200).Select(_ => Bill.BuildRandomDrink(null, CafeType.Cafe2).menu.Type).ToList();
+        var food = Enumerable.Range(0, 200).Select(_ => Bill.BuildRandomEat(null, CafeType.Cafe2).menu.Type).ToList();
+        Assert.Contains(MenuType.LemonAde2, drinks);
+        Assert.DoesNotContain(MenuType.LemonAde2, food);
     }
 
     [Fact]
@@ -324,6 +335,7 @@ public class CafeTests : GameTest
         Tap(menu.Materials[0]);
         Assert.Equal(9, Singleton<InventoryMng>.Instance.Value.CountMat(menu.Materials[0]));
         Assert.Equal("9", Card(menu.Materials[0]).GetComponentInChildren<Text>().text);
+        Assert.Equal(new Vector3(100, -212, 0), Card(menu.Materials[0]).transform.Find("Count").localPosition); // centred below the tile
         Assert.True(orderBoard.hint.GetChild(menu.Materials.Count - 1).Find("Check").GetChild(0).gameObject.activeSelf);
         Assert.Matches("^A[1-4]$", barista.sprite.name); // the motion of the card's tag
         Host.Run(0.6f, 0.1f);

@@ -196,8 +196,12 @@ public class VillaTests : GameTest
         Assert.Equal("몽몽 walks past the cafe, then walks back. Maybe just one look inside.", Find("Text"));
         storyBoard.NextPage();
         Assert.StartsWith("The barista serves butter cookies.", Find("Text"));
+        storyBoard.NextPage(); // the last page stays
         storyBoard.NextStory();
         Assert.StartsWith("The barista serves butter cookies.", Find("Text"));
+        storyBoard.PrevPage();
+        storyBoard.PrevPage(); // the first page stays
+        Assert.StartsWith("몽몽 walks past the cafe", Find("Text"));
         storyBoard.FontZoomIn();
         Assert.Equal(40, GameObject.Find("Text").GetComponent<Text>().fontSize);
         Singleton<SettingMng>.Instance.Clear();
@@ -326,6 +330,9 @@ public class VillaTests : GameTest
         Host.Frame();
         Open(FriendType.Rabbit);
         Assert.Equal(new[] { "Dog", "Rabbit", "rabbit00" }, Page(itemBoard).Cast<Transform>().Select(t => t.name));
+        Open(FriendType.Dog); // another friend opened over the first
+        Host.Frame();
+        Assert.Equal(new[] { "Dog", "Rabbit", "dog00" }, itemBoard.GetComponentsInChildren<ItemUI>(true).Select(i => i.name));
     }
 
     [Fact]
