@@ -63,7 +63,7 @@ public class Inventory : VersionSave
 
     public void ForEach(Action<MaterialType> action)
     {
-        foreach (MenuType _type in basket.Keys)
+        foreach (MaterialType _type in materials.Keys)
         {
             MaterialType type = (MaterialType)_type;
             action.Invoke(type);

@@ -33,7 +33,10 @@ public class Movement : MonoBehaviour
         this.speed = speed;
 
         timer = 0f;
+        moveTime = 0;
 
+        // A move started again replaces the one under way, with its timing.
+        StopAllCoroutines();
         StartCoroutine(CheckTime());
     }
 
@@ -53,6 +56,8 @@ public class Movement : MonoBehaviour
 
     public void DoneNow()
     {
+        // The pending timing then finds the move over and does not call the action again.
+        isStarted = false;
         if (action != null)
             action();
     }
@@ -77,6 +82,11 @@ public class Movement : MonoBehaviour
         }
 
         yield return new WaitForSeconds((1 / speed) - moveTime);
+
+        while (isPause)
+        {
+            yield return new WaitForSeconds(Time.deltaTime);
+        }
 
         moveTime = 0;
 

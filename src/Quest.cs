@@ -14,6 +14,6 @@ public class Quest
     {
         this.type = type;
         this.times = times;
-        this.done = 0;
+        this.done = done;
     }
 }
