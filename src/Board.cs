@@ -51,8 +51,6 @@ public class Board : MonoBehaviour
             float height = itemRectTrans.sizeDelta.y;
             float width = itemRectTrans.sizeDelta.x;
 
-            maxHeightLine = Mathf.Max(maxHeightLine, height);
-
             Vector2 checkMax = new Vector2(xOffset, yOffset);
             if (checkMax.x + width + xOffset > boardRecTrans.sizeDelta.x)
             {
@@ -70,6 +68,7 @@ public class Board : MonoBehaviour
 			{
 				pos = new Vector2(xOffset, pos.y + maxHeightLine + yOffset);
 				nextPos = new Vector2(pos.x + width + xOffset, pos.y + height);
+				maxHeightLine = height;
 			}
 
 			if (nextPos.y > boardRecTrans.sizeDelta.y)
@@ -82,6 +81,9 @@ public class Board : MonoBehaviour
 				nextPos = new Vector2(pos.x + width + xOffset, pos.y + height);
                 maxHeightLine = height;
             }
+
+            // The line's height counts only the items placed on it.
+            maxHeightLine = Mathf.Max(maxHeightLine, height);
 
             item.transform.SetParent(boardRecTrans.transform, false);
             UIItem info = item.GetComponent<UIItem>();

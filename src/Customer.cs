@@ -259,9 +259,7 @@ public class Customer : MonoBehaviour
         MoveY(transform, -186);
         MoveY(bubbles[0].transform, 186);
         MoveY(text[0].transform, 186);
-        // The extra 19 is only added on the way back, so this text is left 19 units off from where
-        // it started.
-        MoveY(text[1].transform, 186 + 19);
+        MoveY(text[1].transform, 186);
         RemoveOrder();
         if (curFloor == 0)
             ToDoor();

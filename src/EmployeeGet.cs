@@ -22,6 +22,7 @@ public class EmployeeGet : MonoBehaviour
         if (berry > 0)
         {
             item.gameObject.SetActive(false);
+            item.sprite = null;
             SetText("자리를\n비운 동안 " + berry + "베리를\n벌었어요!");
             InventoryMng.Instance.Value.Add(berry);
         }
@@ -49,7 +50,8 @@ public class EmployeeGet : MonoBehaviour
     public void OpenText()
     {
         image.gameObject.SetActive(false);
-        item.gameObject.SetActive(true);
+        // The item icon comes back only when an item was brought.
+        item.gameObject.SetActive(item.sprite != null);
         getText.gameObject.SetActive(true);
     }
     public void Close()

@@ -15,7 +15,7 @@ public class InputController : MonoBehaviour
         if (isClick)
             return;
 
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             isClick = true;
 

@@ -38,7 +38,7 @@ public class MapMng : MonoBehaviour
 
         gameObject.SetActive(false);
 
-        if (input != null)
+        if (input != null && origin != null)
         {
             switch (origin.name)
             {

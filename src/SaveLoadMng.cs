@@ -118,8 +118,14 @@ public class SaveLoadMng
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = new FileStream(Application.persistentDataPath + saveDir, FileMode.Create);
 
-		bf.Serialize(file, objSaveLoad);
-		file.Close();
+		try
+		{
+			bf.Serialize(file, objSaveLoad);
+		}
+		finally
+		{
+			file.Close();
+		}
 	}
 
 	/// <summary>

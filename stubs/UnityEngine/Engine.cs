@@ -46,7 +46,8 @@ namespace UnityEngine
     {
         /// <summary>The keys the host holds down.</summary>
         public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        public static bool GetKey(KeyCode key) => held.Contains(key);
+        internal static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
+        public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !heldLastFrame.Contains(key);
     }
 
     public class TextAsset : Object
@@ -135,6 +136,8 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Running())
                 foreach (Coroutine c in mb.coroutines.ToList()) c.Tick(Time.deltaTime);
             Scene.FlushDestroyed();
+            Input.heldLastFrame.Clear();
+            Input.heldLastFrame.UnionWith(Input.held);
         }
 
         /// <summary>Frames of the given length until the game time has run on that many seconds.</summary>
@@ -153,6 +156,7 @@ namespace UnityEngine
             Scene.pendingDestroy.Clear();
             Resources.ClearRegistered();
             Input.held.Clear();
+            Input.heldLastFrame.Clear();
             Time.timeScale = 1;
             Time.time = 0;
             Application.quitRequested = false;

@@ -50,20 +50,18 @@ public class MapSettingsShopTests : GameTest
         Assert.False(map.gameObject.activeSelf);
         Assert.Equal(BackOption.MapWithout, input.back);
 
-        PressBack(); // the cafe shows the map over itself
+        Input.held.Add(KeyCode.Escape); // the cafe shows the map over itself
+        Host.Frame();
         Assert.True(map.gameObject.activeSelf);
         Assert.True(origin.activeSelf);
         Assert.Equal(BackOption.Option, input.back);
 
-        Input.held.Add(KeyCode.Escape); // still held: ignored for 0.3 s
-        for (int i = 0; i < 13; i++)
-        {
-            Host.Frame();
-            Assert.False(option.activeSelf);
-        }
-        Host.Run(0.1f); // then the option panel opens
-        Assert.True(option.activeSelf);
+        Host.Run(0.5f); // still held: the press counts once
+        Assert.False(option.activeSelf);
         Input.held.Clear();
+        Host.Frame();
+        PressBack(); // a new press opens the option panel
+        Assert.True(option.activeSelf);
         input.Keep();
         Assert.False(option.activeSelf);
 
