@@ -135,21 +135,21 @@ public class ItemUse : Board, IPointerClickHandler
         {
             return;
         }
-        GameObject selected = eventData.pointerCurrentRaycast.gameObject;
+        GameObject clicked = eventData.pointerCurrentRaycast.gameObject;
         // Hits on an object with more than one child are ignored.
-        if (selected.transform.childCount > 0 && selected.transform.childCount > 1)
+        if (clicked.transform.childCount > 0 && clicked.transform.childCount > 1)
         {
             return;
         }
-        if (selected.GetComponent<ItemUI>() == null)
+        if (clicked.GetComponent<ItemUI>() == null)
         {
             return;
         }
         isClicked = true;
 
         needSelect.SetActive(false);
-        item = selected.GetComponent<ItemUI>().info;
-        SetSelected(selected.transform);
+        item = clicked.GetComponent<ItemUI>().info;
+        SetSelected(clicked.transform);
         isClicked = false;
     }
 

@@ -54,18 +54,18 @@ public class ShopMng : MonoBehaviour
         eventBox.transform.GetChild(0).GetComponent<Text>().text = "당첨!";
         // Starts the cooldown before the item is rolled.
         TimeMng.Instance.Value.ChangeEventTime();
-        ItemMeta item;
+        ItemMeta prize;
         // One chance in ten gives a character item; otherwise a stat item.
         if (Random.Range(0, 10) == 0)
         {
-            item = ItemMng.Instance.RandomCharItem();
-            eventBox.transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(ItemOption.friend, item.Type));
+            prize = ItemMng.Instance.RandomCharItem();
+            eventBox.transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(ItemOption.friend, prize.Type));
         }
         else
         {
-            item = ItemMng.Instance.RandomStatItem();
-            eventBox.transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(ItemOption.stat, item.Type));
+            prize = ItemMng.Instance.RandomStatItem();
+            eventBox.transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(ItemOption.stat, prize.Type));
         }
-        InventoryMng.Instance.Value.Add(item.Type);
+        InventoryMng.Instance.Value.Add(prize.Type);
     }
 }

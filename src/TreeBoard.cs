@@ -74,12 +74,12 @@ public class TreeBoard : MonoBehaviour
         }, 0.5f);
     }
 
-    private void SetFriendName(string f1, string f2)
+    private void SetFriendName(string name1, string name2)
     {
         chooseFriend.SetActive(true);
 
-        chooseFriend.transform.GetChild(0).GetComponent<Text>().text = f1;
-        chooseFriend.transform.GetChild(1).GetComponent<Text>().text = f2;
+        chooseFriend.transform.GetChild(0).GetComponent<Text>().text = name1;
+        chooseFriend.transform.GetChild(1).GetComponent<Text>().text = name2;
     }
 
     // f 가 0 이면 f1, 1이면 f2 와 대화

@@ -155,22 +155,22 @@ public class TreeGame : MonoBehaviour
         friend = f;
     }
 
-    public void AddMenu(MenuInfo[] menu)
+    public void AddMenu(MenuInfo[] slots)
     {
         validMenu.Clear();
 
         for (int i = 0; i < 6; ++i)
         {
-            if (menu[i] == null)
+            if (slots[i] == null)
             {
                 menus.Add(null);
                 continue;
             }
 
             isReady = true;
-            menus.Add(menu[i].Meta.Type);
+            menus.Add(slots[i].Meta.Type);
 
-            validMenu.Add(new Pair<MenuType, int>(menu[i].Meta.Type, i));
+            validMenu.Add(new Pair<MenuType, int>(slots[i].Meta.Type, i));
         }
 
         if(isReady)
