@@ -3,7 +3,7 @@ using UnityEngine;
 public class TreeBerryClick : MonoBehaviour
 {
     /// <summary>
-    /// Weighted berry table: types 2 and 3 have a 2/5 chance each and type 1 has a 1/5 chance.
+    /// Weighted berry table: 2 and 3 berries have a 2/5 chance each and 1 berry has a 1/5 chance.
     /// </summary>
     readonly int[] berryGet = { 2, 2, 1, 3, 3 };
     private MyBerry myBerry;
@@ -15,9 +15,9 @@ public class TreeBerryClick : MonoBehaviour
         {
             myBerry = transform.parent.parent.Find("MyBerry").GetComponent<MyBerry>();
         }
-        int type = berryGet[Random.Range(0, 5)];
-        InventoryMng.Instance.Value.Add(type);
-        myBerry.ShowDiff(type);
+        int berry = berryGet[Random.Range(0, 5)];
+        InventoryMng.Instance.Value.Add(berry);
+        myBerry.ShowDiff(berry);
         myBerry.ShowBerry();
         gameObject.SetActive(false);
     }

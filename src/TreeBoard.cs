@@ -132,9 +132,9 @@ public class TreeBoard : MonoBehaviour
     private void GiveMe()
     {
         int pickFrd = Random.Range(0, 2);
-        int toWhere = Random.Range(0, 5);
+        int line = Random.Range(0, 5);
 
-        treeBubble.transform.GetChild(pickFrd).GetComponentInChildren<Text>(true).text = give[toWhere];
+        treeBubble.transform.GetChild(pickFrd).GetComponentInChildren<Text>(true).text = give[line];
         treeBubble.transform.GetChild(pickFrd).gameObject.SetActive(true);
 
         StartCoroutine(WaitSeconds(3, () =>

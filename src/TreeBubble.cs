@@ -74,25 +74,25 @@ public class TreeBubble : MonoBehaviour, IPointerClickHandler
         {
             storyNum = UnityEngine.Random.Range(1, 4);
         }
-        string tempStory = "<story:" + (storyNum - 1);
+        string storyMarker = "<story:" + (storyNum - 1);
 
         while (sr.Peek() != -1)
         {
             string line = sr.ReadLine();
 
-            if (line.Contains(tempStory))
+            if (line.Contains(storyMarker))
             {
                 break;
             }
         }
 
-        string tempTalk = "<talk:" + talk;
+        string talkMarker = "<talk:" + talk;
 
         while (sr.Peek() != -1)
         {
             string line = sr.ReadLine();
 
-            if (line.Contains(tempTalk))
+            if (line.Contains(talkMarker))
             {
                 break;
             }

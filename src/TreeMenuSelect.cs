@@ -93,21 +93,21 @@ public class TreeMenuSelect : Board, IPointerClickHandler
     }
 
     /// <summary>
-    /// mat is the slot index within the dish's own half (0-2), and num is the matching check mark.
+    /// mat is the slot index within the dish's own half (0-2), and checkIdx is the matching check mark.
     /// Example: a sweet dish with mat 1 uses menu[4] and check 1, and a savoury one uses menu[1]
     /// and check 4.
     /// </summary>
     public void ChooseMat(int mat)
     {
-        int num = mat;
+        int checkIdx = mat;
         if (curMenu.Meta.Eat == EatType.Eat)
             mat += 3;
         else
-            num += 3;
+            checkIdx += 3;
         // Choosing an occupied slot clears it, whichever dish is in it.
         if (menu[mat] != null)
         {
-            check.GetChild(num).gameObject.SetActive(false);
+            check.GetChild(checkIdx).gameObject.SetActive(false);
             menu[mat] = null;
             return;
         }
@@ -119,7 +119,7 @@ public class TreeMenuSelect : Board, IPointerClickHandler
             return;
         }
 
-        check.GetChild(num).gameObject.SetActive(true);
+        check.GetChild(checkIdx).gameObject.SetActive(true);
         menu[mat] = curMenu;
     }
 
