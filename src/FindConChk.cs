@@ -97,8 +97,8 @@ public class FindConChk : MonoBehaviour
     {
         // A Transform enumerates its direct children, so each panel is turned off and the
         // always-visible parts are turned back on.
-        foreach (var tr1 in GetComponentInChildren<Transform>())
-            ((Transform)tr1).gameObject.SetActive(false);
+        foreach (Transform child in GetComponentInChildren<Transform>())
+            child.gameObject.SetActive(false);
         myBerry.gameObject.SetActive(true);
         btnMap.SetActive(true);
         transform.Find("Star").gameObject.SetActive(true);
