@@ -55,12 +55,12 @@ public class FindConChk : MonoBehaviour
             tuto.GetChild(0).gameObject.SetActive(true);
             var doggie = Singleton<InventoryMng>.Instance.Value.Get(ItemType.Dog);
             var bunnie = Singleton<InventoryMng>.Instance.Value.Get(ItemType.Rabbit);
-            int gDoggie = doggie == null ? 0 : doggie.Cnt;
-            int gBunnie = bunnie == null ? 0 : bunnie.Cnt;
+            int dogCnt = doggie == null ? 0 : doggie.Cnt;
+            int rabbitCnt = bunnie == null ? 0 : bunnie.Cnt;
             // Tops dog and rabbit items up to exactly 10 and removes those friends, so the
             // tutorial always plays from the same state.
-            Singleton<InventoryMng>.Instance.Value.Add(ItemType.Dog, 10 - gDoggie);
-            Singleton<InventoryMng>.Instance.Value.Add(ItemType.Rabbit, 10 - gBunnie);
+            Singleton<InventoryMng>.Instance.Value.Add(ItemType.Dog, 10 - dogCnt);
+            Singleton<InventoryMng>.Instance.Value.Add(ItemType.Rabbit, 10 - rabbitCnt);
 
             Singleton<MyFrdMng>.Instance.Value.Remove(FriendType.Dog);
             Singleton<MyFrdMng>.Instance.Value.Remove(FriendType.Rabbit);
