@@ -50,7 +50,7 @@ public class FindConChk : MonoBehaviour
         if (isTutorial)
         {
             cost = 0;
-            tuto = transform.Find("Tutorial").transform;
+            tuto = transform.Find("Tutorial");
             tuto.gameObject.SetActive(true);
             tuto.GetChild(0).gameObject.SetActive(true);
             var doggie = Singleton<InventoryMng>.Instance.Value.Get(ItemType.Dog);

@@ -49,7 +49,7 @@ public class TreeGame : MonoBehaviour
         btnBasket.interactable = false;
 
         menu.gameObject.SetActive(true);
-        info.gameObject.SetActive(true);
+        info.SetActive(true);
 
         StartGame();
     }
