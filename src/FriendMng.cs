@@ -115,9 +115,7 @@ public class FriendMng : Singleton<FriendMng>
             { new Quest(QuestType.Tree, 5), new Quest(QuestType.Babysitter, 10), new Quest(QuestType.Salon, 10) }
         };
 
-        // The letters on the cat tables do not follow the FriendType names. catA goes to Cat, catC
-        // goes to Cat2 and catB goes to Cat4. Cat3 uses cat3.
-        Quest[,] catA = new Quest[,]
+        Quest[,] cat = new Quest[,]
         {
             { new Quest(QuestType.Salon, 3), new Quest(QuestType.Babysitter, 3), null },
             { new Quest(QuestType.Tree, 5), new Quest(QuestType.Salon, 5), new Quest(QuestType.Babysitter, 5) },
@@ -141,8 +139,7 @@ public class FriendMng : Singleton<FriendMng>
             { new Quest(QuestType.Tree, 5), new Quest(QuestType.Salon, 10), new Quest(QuestType.Sandwich, 10) }
         };
 
-        // Used for FriendType.Cat4 below, not for a type named after this variable.
-        Quest[,] catB = new Quest[,]
+        Quest[,] cat4 = new Quest[,]
         {
             { new Quest(QuestType.Salon, 3), new Quest(QuestType.Sandwich, 3), null },
             { new Quest(QuestType.Tree, 5), new Quest(QuestType.Salon, 5), new Quest(QuestType.Sandwich, 5) },
@@ -150,8 +147,7 @@ public class FriendMng : Singleton<FriendMng>
             { new Quest(QuestType.Tree, 5), new Quest(QuestType.Babysitter, 10), new Quest(QuestType.Delivery, 10) }
         };
 
-        // Used for FriendType.Cat2 below.
-        Quest[,] catC = new Quest[,]
+        Quest[,] cat2 = new Quest[,]
         {
             { new Quest(QuestType.Salon, 3), new Quest(QuestType.Delivery, 3), null },
             { new Quest(QuestType.Tree, 5), new Quest(QuestType.Salon, 5), new Quest(QuestType.Delivery, 5) },
@@ -320,10 +316,8 @@ public class FriendMng : Singleton<FriendMng>
         frds.Add(new Friend(FriendType.Deer, "사사", new Status(5, 20, 20, 5, 85), deer));
         frds.Add(new Friend(FriendType.Dog6, "라라", new Status(5, 20, 5, 20, 85), dog6));
         frds.Add(new Friend(FriendType.Bear, "푸푸", new Status(5, 5, 20, 20, 85), bear));
-        // This entry is built from the catA table.
-        frds.Add(new Friend(FriendType.Cat, "코코", new Status(20, 5, 20, 5, 85), catA));
-        // This entry is built from catC, not from a table named for Cat2.
-        frds.Add(new Friend(FriendType.Cat2, "티티", new Status(20, 20, 5, 5, 85), catC));
+        frds.Add(new Friend(FriendType.Cat, "코코", new Status(20, 5, 20, 5, 85), cat));
+        frds.Add(new Friend(FriendType.Cat2, "티티", new Status(20, 20, 5, 5, 85), cat2));
         frds.Add(new Friend(FriendType.Meerkats, "미미", new Status(5, 20, 20, 5, 85), meerkats));
         frds.Add(new Friend(FriendType.Mouse, "치치", new Status(20, 5, 20, 5, 85), mouse));
         frds.Add(new Friend(FriendType.Panda, "다다", new Status(5, 5, 20, 20, 85), panda));
@@ -340,8 +334,7 @@ public class FriendMng : Singleton<FriendMng>
         frds.Add(new Friend(FriendType.Cat3, "차차", new Status(5, 20, 5, 20, 85), cat3));
         frds.Add(new Friend(FriendType.Quark, "카카", new Status(5, 20, 5, 20, 85), quark));
         frds.Add(new Friend(FriendType.Dog2, "보보", new Status(20, 5, 20, 5, 85), dog2));
-        // This entry is built from catB.
-        frds.Add(new Friend(FriendType.Cat4, "포포", new Status(20, 5, 5, 20, 85), catB));
+        frds.Add(new Friend(FriendType.Cat4, "포포", new Status(20, 5, 5, 20, 85), cat4));
         frds.Add(new Friend(FriendType.Desertfox, "샤샤", new Status(5, 20, 5, 20, 85), desertfox));
         frds.Add(new Friend(FriendType.Lion, "지지", new Status(20, 5, 20, 5, 85), lion));
         frds.Add(new Friend(FriendType.Giraffe, "기기", new Status(5, 20, 20, 5, 85), giraffe));
