@@ -57,7 +57,7 @@ public class GetCharConver : MonoBehaviour, IPointerClickHandler
             case 4:
                 // The first time through the tutorial this shows hint 4 and sets isRe; later
                 // passes show hint 8.
-                if (isTutorial&!isRe)
+                if (isTutorial && !isRe)
                 {
                     tuto.GetChild(4).gameObject.SetActive(true);
                     isRe = true;

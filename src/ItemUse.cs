@@ -137,7 +137,7 @@ public class ItemUse : Board, IPointerClickHandler
         }
         GameObject clicked = eventData.pointerCurrentRaycast.gameObject;
         // Hits on an object with more than one child are ignored.
-        if (clicked.transform.childCount > 0 && clicked.transform.childCount > 1)
+        if (clicked.transform.childCount > 1)
         {
             return;
         }
