@@ -19,98 +19,98 @@ public class DoneBoard : MonoBehaviour
         switch (parttime)
         {
             case Parttime.Babysitter:
-                var frd = Singleton<ParttimeDataMng>.Instance.Value.BabysitterFrd;
-                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(frd.Type));
+                var babysitterFrd = Singleton<ParttimeDataMng>.Instance.Value.BabysitterFrd;
+                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(babysitterFrd.Type));
                 Singleton<ParttimeDataMng>.Instance.Value.BabysitterTimeToDone();
-                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd.Status.consider).ToString() + "베리";
+                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(babysitterFrd.Status.consider).ToString() + "베리";
                 lost.text = "행복 -5";
-                ItemGet(itemCnt, frd.Type);
-                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd.Status.consider));
+                ItemGet(itemCnt, babysitterFrd.Type);
+                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(babysitterFrd.Status.consider));
                 Singleton<ParttimeDataMng>.Instance.Value.ChangeBabysitterFrd(null);
-                frd.AddHappiness(-5);
-                int q1 = frd.IsQuest(QuestType.Babysitter);
-                switch (q1)
+                babysitterFrd.AddHappiness(-5);
+                int babysitterQuest = babysitterFrd.IsQuest(QuestType.Babysitter);
+                switch (babysitterQuest)
                 {
                     case 0:
-                        frd.QuestDone(0);
+                        babysitterFrd.QuestDone(0);
                         break;
                     case 1:
-                        frd.QuestDone(1);
+                        babysitterFrd.QuestDone(1);
                         break;
                     case 2:
-                        frd.QuestDone(2);
+                        babysitterFrd.QuestDone(2);
                         break;
                 }
                 break;
             case Parttime.Sandwich:
-                var frd2 = Singleton<ParttimeDataMng>.Instance.Value.SandwichFrd;
-                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(frd2.Type));
+                var sandwichFrd = Singleton<ParttimeDataMng>.Instance.Value.SandwichFrd;
+                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(sandwichFrd.Type));
                 Singleton<ParttimeDataMng>.Instance.Value.SandwichTimeToDone();
-                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd2.Status.confidence).ToString() + "베리";
+                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(sandwichFrd.Status.confidence).ToString() + "베리";
                 lost.text = "행복 -5";
-                ItemGet(itemCnt, frd2.Type);
-                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd2.Status.confidence));
+                ItemGet(itemCnt, sandwichFrd.Type);
+                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(sandwichFrd.Status.confidence));
                 Singleton<ParttimeDataMng>.Instance.Value.ChangeSandwichFrd(null);
-                frd2.AddHappiness(-5);
-                int q2 = frd2.IsQuest(QuestType.Sandwich);
-                switch (q2)
+                sandwichFrd.AddHappiness(-5);
+                int sandwichQuest = sandwichFrd.IsQuest(QuestType.Sandwich);
+                switch (sandwichQuest)
                 {
                     case 0:
-                        frd2.QuestDone(0);
+                        sandwichFrd.QuestDone(0);
                         break;
                     case 1:
-                        frd2.QuestDone(1);
+                        sandwichFrd.QuestDone(1);
                         break;
                     case 2:
-                        frd2.QuestDone(2);
+                        sandwichFrd.QuestDone(2);
                         break;
                 }
                 break;
             case Parttime.Delivery:
-                var frd3 = Singleton<ParttimeDataMng>.Instance.Value.DeliveryFrd;
-                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(frd3.Type));
+                var deliveryFrd = Singleton<ParttimeDataMng>.Instance.Value.DeliveryFrd;
+                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(deliveryFrd.Type));
                 Singleton<ParttimeDataMng>.Instance.Value.DeliveryTimeToDone();
-                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd3.Status.courage).ToString() + "베리";
+                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(deliveryFrd.Status.courage).ToString() + "베리";
                 lost.text = "행복 -5";
-                ItemGet(itemCnt, frd3.Type);
-                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd3.Status.courage));
+                ItemGet(itemCnt, deliveryFrd.Type);
+                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(deliveryFrd.Status.courage));
                 Singleton<ParttimeDataMng>.Instance.Value.ChangeDeliveryFrd(null);
-                frd3.AddHappiness(-5);
-                int q3 = frd3.IsQuest(QuestType.Delivery);
-                switch (q3)
+                deliveryFrd.AddHappiness(-5);
+                int deliveryQuest = deliveryFrd.IsQuest(QuestType.Delivery);
+                switch (deliveryQuest)
                 {
                     case 0:
-                        frd3.QuestDone(0);
+                        deliveryFrd.QuestDone(0);
                         break;
                     case 1:
-                        frd3.QuestDone(1);
+                        deliveryFrd.QuestDone(1);
                         break;
                     case 2:
-                        frd3.QuestDone(2);
+                        deliveryFrd.QuestDone(2);
                         break;
                 }
                 break;
             case Parttime.Salon:
-                var frd4 = Singleton<ParttimeDataMng>.Instance.Value.SalonFrd;
-                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(frd4.Type));
+                var salonFrd = Singleton<ParttimeDataMng>.Instance.Value.SalonFrd;
+                charPos.sprite = Resources.Load<Sprite>(PathBuilder.BuildPath(salonFrd.Type));
                 Singleton<ParttimeDataMng>.Instance.Value.SalonTimeToDone();
-                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd4.Status.curiosity));
-                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(frd4.Status.curiosity).ToString() + "베리";
+                Singleton<InventoryMng>.Instance.Value.Add(Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(salonFrd.Status.curiosity));
+                get.text = "+ " + Singleton<ParttimeDataMng>.Instance.Value.ParttimeCost(salonFrd.Status.curiosity).ToString() + "베리";
                 lost.text = "행복 -5";
-                ItemGet(itemCnt, frd4.Type);
+                ItemGet(itemCnt, salonFrd.Type);
                 Singleton<ParttimeDataMng>.Instance.Value.ChangeSalonFrd(null);
-                frd4.AddHappiness(-5);
-                int q4 = frd4.IsQuest(QuestType.Salon);
-                switch (q4)
+                salonFrd.AddHappiness(-5);
+                int salonQuest = salonFrd.IsQuest(QuestType.Salon);
+                switch (salonQuest)
                 {
                     case 0:
-                        frd4.QuestDone(0);
+                        salonFrd.QuestDone(0);
                         break;
                     case 1:
-                        frd4.QuestDone(1);
+                        salonFrd.QuestDone(1);
                         break;
                     case 2:
-                        frd4.QuestDone(2);
+                        salonFrd.QuestDone(2);
                         break;
                 }
                 break;
