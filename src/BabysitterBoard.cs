@@ -330,15 +330,15 @@ public class BabysitterBoard : MonoBehaviour
 	public void FailGame()
 	{
 		gameObject.SetActive(false);
-		int p = 0;
+		int itemCnt = 0;
 		// The level reached maps to the result tier, and levels 2 to 4 share tier 2.
 		switch(level)
 		{
-			case 0: p = 0; break;
-			case 1: p = 1; break;
-			case 2: case 3: case 4: p = 2; break;
+			case 0: itemCnt = 0; break;
+			case 1: itemCnt = 1; break;
+			case 2: case 3: case 4: itemCnt = 2; break;
 		}
-		gameDone.GetComponent<GameDone>().Load(Parttime.Babysitter, false, p);
+		gameDone.GetComponent<GameDone>().Load(Parttime.Babysitter, false, itemCnt);
 	}
 
 	public void DestroyBubble()

@@ -395,23 +395,23 @@ public class SalonBoard : MonoBehaviour
         gameObject.SetActive(false);
 
         // Result tier from finished rounds: 0 → 0, 1-3 → 1, 4-5 → 2.
-        int indexLevel = 0;
+        int itemCnt = 0;
         switch (gameCnt)
         {
             case 0:
-                indexLevel = 0;
+                itemCnt = 0;
                 break;
             case 1:
             case 2:
             case 3:
-                indexLevel = 1;
+                itemCnt = 1;
                 break;
             case 4:
             case 5:
-                indexLevel = 2;
+                itemCnt = 2;
                 break;
         }
-        gameDone.GetComponent<GameDone>().Load(Parttime.Salon, false, indexLevel);
+        gameDone.GetComponent<GameDone>().Load(Parttime.Salon, false, itemCnt);
     }
 
     private void SetInfoImage(string todo)

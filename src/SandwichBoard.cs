@@ -178,22 +178,22 @@ public class SandwichBoard : MonoBehaviour
     public void FailGame()
     {
         gameObject.SetActive(false);
-        int indexLevel = 0;
+        int itemCnt = 0;
         // Result tier from level reached: 0 → 0, 1 → 1, 2-3 → 2.
         switch (level)
         {
             case 0:
-                indexLevel = 0;
+                itemCnt = 0;
                 break;
             case 1:
-                indexLevel = 1;
+                itemCnt = 1;
                 break;
             case 2:
             case 3:
-                indexLevel = 2;
+                itemCnt = 2;
                 break;
         }
-        gameDone.GetComponent<GameDone>().Load(Parttime.Sandwich, false, indexLevel);
+        gameDone.GetComponent<GameDone>().Load(Parttime.Sandwich, false, itemCnt);
     }
 
     public void GetOrder()
