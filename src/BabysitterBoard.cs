@@ -81,7 +81,7 @@ public class BabysitterBoard : MonoBehaviour
 			}
 		}
 		cnt = 0;
-		int cnt2 = 0;
+		int stuffCnt = 0;
 		// Each bubble holds a child named "Stuff"; those children fill stuff[] in the order they
 		// are found.
 		foreach(Transform child in transform.Find("Bubble").GetComponentsInChildren<Transform>())
@@ -93,7 +93,7 @@ public class BabysitterBoard : MonoBehaviour
 			}
 			else if(child.name.Equals("Stuff"))
 			{
-				stuff[cnt2++] = child;
+				stuff[stuffCnt++] = child;
 			}
 		}
 
@@ -280,17 +280,17 @@ public class BabysitterBoard : MonoBehaviour
 		baby[babyIdx].GetComponent<Image>().sprite = stuffs.GetSprite(babyIdx + "-" + babyOut[babyIdx]);
 		if(babyOut[babyIdx] == outCnt)
 		{
-			string tmp = "";
+			string remaining = "";
 			// Removes the out baby's bubbles from the pool so neither of them spawns again.
 			foreach(char choice in bubbleChoice)
 			{
 				int idx = (choice - 48)/2;
 				if(idx != babyIdx)
 				{
-					tmp += choice;
+					remaining += choice;
 				}
 			}
-			bubbleChoice = tmp;
+			bubbleChoice = remaining;
 			// The game is lost only when every baby is out.
 			if(babyOut[0] == outCnt && babyOut[1] == outCnt && babyOut[2] == outCnt)
 			{
