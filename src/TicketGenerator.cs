@@ -25,12 +25,12 @@ public class TicketGenerator : MonoBehaviour
 
         if (count != null)
         {
-            int surveyTicket = Singleton<InventoryMng>.Instance.Value.Ticket;
-            if (surveyTicket > 999)
+            int shownTicket = Singleton<InventoryMng>.Instance.Value.Ticket;
+            if (shownTicket > 999)
             {
-                surveyTicket = 999;
+                shownTicket = 999;
             }
-            count.text = surveyTicket.ToString();
+            count.text = shownTicket.ToString();
         }
         StartCoroutine(RemainGet(Singleton<TimeMng>.Instance.Value.TicketTimeRemain()));
     }
