@@ -90,10 +90,10 @@ public class CharChoiceBoard : Board, IPointerClickHandler
         {
             GameObject go = new GameObject();
             go.tag = "inactive";
-            RectTransform parentRect = go.AddComponent<RectTransform>();
-            parentRect.SetParent(parent.transform, false);
-            parentRect.localPosition = new Vector2(150, -180);
-            parentRect.sizeDelta = new Vector2(300, 360);
+            RectTransform rect = go.AddComponent<RectTransform>();
+            rect.SetParent(parent.transform, false);
+            rect.localPosition = new Vector2(150, -180);
+            rect.sizeDelta = new Vector2(300, 360);
             var image = go.AddComponent<Image>();
             image.sprite = sign.GetSprite("already");
         }
@@ -101,10 +101,10 @@ public class CharChoiceBoard : Board, IPointerClickHandler
         {
             GameObject go = new GameObject();
             go.tag = "inactive";
-            RectTransform parentRect = go.AddComponent<RectTransform>();
-            parentRect.SetParent(parent.transform, false);
-            parentRect.localPosition = new Vector2(150, -180);
-            parentRect.sizeDelta = new Vector2(300, 360);
+            RectTransform rect = go.AddComponent<RectTransform>();
+            rect.SetParent(parent.transform, false);
+            rect.localPosition = new Vector2(150, -180);
+            rect.sizeDelta = new Vector2(300, 360);
             var image = go.AddComponent<Image>();
             image.sprite = sign.GetSprite("nothappy");
         }
@@ -127,10 +127,10 @@ public class CharChoiceBoard : Board, IPointerClickHandler
             }
             GameObject go = new GameObject();
             go.tag = "inactive";
-            RectTransform parentRect = go.AddComponent<RectTransform>();
-            parentRect.SetParent(parent.transform, false);
-            parentRect.localPosition = new Vector2(150, -180);
-            parentRect.sizeDelta = new Vector2(300, 360);
+            RectTransform rect = go.AddComponent<RectTransform>();
+            rect.SetParent(parent.transform, false);
+            rect.localPosition = new Vector2(150, -180);
+            rect.sizeDelta = new Vector2(300, 360);
             var image = go.AddComponent<Image>();
             image.sprite = sign.GetSprite("notready");
         }
