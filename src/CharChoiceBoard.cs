@@ -50,9 +50,9 @@ public class CharChoiceBoard : Board, IPointerClickHandler
 
         Singleton<MyFrdMng>.Instance.Value.ForEach((type, info) =>
         {
-            var fri = FriendUI.BuildFace(info);
-            SetInActive(fri, job);
-            chars.Add(fri);
+            var face = FriendUI.BuildFace(info);
+            SetInActive(face, job);
+            chars.Add(face);
         });
 
         var comps = from go in chars

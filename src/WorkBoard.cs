@@ -43,8 +43,8 @@ public class WorkBoard : MonoBehaviour
                 // built.
                 if (character != null)
                     GameObject.Destroy(character.transform.gameObject);
-                Friend f = Singleton<ParttimeDataMng>.Instance.Value.BabysitterFrd;
-                character = FriendUI.BuildFace(f, charPos.position, babysitter.transform);
+                Friend frd = Singleton<ParttimeDataMng>.Instance.Value.BabysitterFrd;
+                character = FriendUI.BuildFace(frd, charPos.position, babysitter.transform);
                 babysitter.SetActive(true);
                 // Truncates the minutes and adds one, so 0.2 minutes left shows as 1 and whole
                 // minutes round up. Example: 19.5 minutes shows 20.
@@ -56,8 +56,8 @@ public class WorkBoard : MonoBehaviour
                 ad.option = Parttime.Sandwich;
                 if (character != null)
                     GameObject.Destroy(character.transform.gameObject);
-                f = Singleton<ParttimeDataMng>.Instance.Value.SandwichFrd;
-                character = FriendUI.BuildFace(f, charPos.position, sandwich.transform);
+                frd = Singleton<ParttimeDataMng>.Instance.Value.SandwichFrd;
+                character = FriendUI.BuildFace(frd, charPos.position, sandwich.transform);
                 sandwich.SetActive(true);
                 sandwich.GetComponentInChildren<Text>().text = "돌아올 때까지\n" + ((int)Singleton<ParttimeDataMng>.Instance.Value.SandwichRemain().TotalMinutes + 1) + "분 남았어요!";
 
@@ -67,8 +67,8 @@ public class WorkBoard : MonoBehaviour
                 ad.option = Parttime.Delivery;
                 if (character != null)
                     GameObject.Destroy(character.transform.gameObject);
-                f = Singleton<ParttimeDataMng>.Instance.Value.DeliveryFrd;
-                character = FriendUI.BuildFace(f, charPos.position, delivery.transform);
+                frd = Singleton<ParttimeDataMng>.Instance.Value.DeliveryFrd;
+                character = FriendUI.BuildFace(frd, charPos.position, delivery.transform);
                 delivery.SetActive(true);
                 delivery.GetComponentInChildren<Text>().text = "돌아올 때까지\n" + ((int)Singleton<ParttimeDataMng>.Instance.Value.DeliveryRemain().TotalMinutes + 1) + "분 남았어요!";
 
@@ -77,8 +77,8 @@ public class WorkBoard : MonoBehaviour
                 ad.option = Parttime.Salon;
                 if (character != null)
                     GameObject.Destroy(character.transform.gameObject);
-                f = Singleton<ParttimeDataMng>.Instance.Value.SalonFrd;
-                character = FriendUI.BuildFace(f, charPos.position, salon.transform);
+                frd = Singleton<ParttimeDataMng>.Instance.Value.SalonFrd;
+                character = FriendUI.BuildFace(frd, charPos.position, salon.transform);
                 salon.SetActive(true);
                 salon.GetComponentInChildren<Text>().text = "돌아올 때까지\n" + ((int)Singleton<ParttimeDataMng>.Instance.Value.SalonRemain().TotalMinutes + 1) + "분 남았어요!";
 
