@@ -80,8 +80,8 @@ public class DeliveryBoard : MonoBehaviour
     {
         isPause = true;
         pause.SetActive(true);
-        foreach (var i in box.GetComponentsInChildren<Movement>())
-            i.Pause();
+        foreach (var move in box.GetComponentsInChildren<Movement>())
+            move.Pause();
 
         input.action = () => { Play(); };
     }
@@ -89,8 +89,8 @@ public class DeliveryBoard : MonoBehaviour
     {
         isPause = false;
         pause.SetActive(false);
-        foreach (var i in box.GetComponentsInChildren<Movement>())
-            i.Play();
+        foreach (var move in box.GetComponentsInChildren<Movement>())
+            move.Play();
 
         input.action = () => { Pause(); };
     }

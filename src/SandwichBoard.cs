@@ -223,9 +223,9 @@ public class SandwichBoard : MonoBehaviour
         if (!levelClear)
         {
             Movement[] children = ingredient.GetComponentsInChildren<Movement>();
-            foreach (var item in children)
+            foreach (var move in children)
             {
-                item.Pause();
+                move.Pause();
             }
         }
         input.action = () =>
@@ -243,9 +243,9 @@ public class SandwichBoard : MonoBehaviour
         if (!isNew && !levelClear) dropThings = StartCoroutine(DropThings());
         {
             Movement[] children = ingredient.GetComponentsInChildren<Movement>();
-            foreach (var item in children)
+            foreach (var move in children)
             {
-                if(item != null) item.Play();
+                if(move != null) move.Play();
             }
         }
         input.action = () =>
