@@ -81,7 +81,7 @@ public class BabysitterBoard : MonoBehaviour
 			}
 		}
 		cnt = 0;
-		int cnt2 = 0;
+		int stuffCnt = 0;
 		// Each bubble holds a child named "Stuff"; those children fill stuff[] in the order they
 		// are found.
 		foreach(Transform child in transform.Find("Bubble").GetComponentsInChildren<Transform>())
@@ -93,7 +93,7 @@ public class BabysitterBoard : MonoBehaviour
 			}
 			else if(child.name.Equals("Stuff"))
 			{
-				stuff[cnt2++] = child;
+				stuff[stuffCnt++] = child;
 			}
 		}
 
@@ -280,17 +280,17 @@ public class BabysitterBoard : MonoBehaviour
 		baby[babyIdx].GetComponent<Image>().sprite = stuffs.GetSprite(babyIdx + "-" + babyOut[babyIdx]);
 		if(babyOut[babyIdx] == outCnt)
 		{
-			string tmp = "";
+			string remaining = "";
 			// Removes the out baby's bubbles from the pool so neither of them spawns again.
 			foreach(char choice in bubbleChoice)
 			{
 				int idx = (choice - 48)/2;
 				if(idx != babyIdx)
 				{
-					tmp += choice;
+					remaining += choice;
 				}
 			}
-			bubbleChoice = tmp;
+			bubbleChoice = remaining;
 			// The game is lost only when every baby is out.
 			if(babyOut[0] == outCnt && babyOut[1] == outCnt && babyOut[2] == outCnt)
 			{
@@ -330,15 +330,15 @@ public class BabysitterBoard : MonoBehaviour
 	public void FailGame()
 	{
 		gameObject.SetActive(false);
-		int p = 0;
+		int itemCnt = 0;
 		// The level reached maps to the result tier, and levels 2 to 4 share tier 2.
 		switch(level)
 		{
-			case 0: p = 0; break;
-			case 1: p = 1; break;
-			case 2: case 3: case 4: p = 2; break;
+			case 0: itemCnt = 0; break;
+			case 1: itemCnt = 1; break;
+			case 2: case 3: case 4: itemCnt = 2; break;
 		}
-		gameDone.GetComponent<GameDone>().Load(Parttime.Babysitter, false, p);
+		gameDone.GetComponent<GameDone>().Load(Parttime.Babysitter, false, itemCnt);
 	}
 
 	public void DestroyBubble()
