@@ -63,9 +63,8 @@ public class Inventory : VersionSave
 
     public void ForEach(Action<MaterialType> action)
     {
-        foreach (MaterialType _type in materials.Keys)
+        foreach (MaterialType type in materials.Keys)
         {
-            MaterialType type = (MaterialType)_type;
             action.Invoke(type);
         }
     }
