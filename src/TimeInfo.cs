@@ -165,10 +165,10 @@ public class TimeInfo : VersionSave
         // Hour 12 counts as AM here, so noon shows as 12 and 13 shows as 1.
         array[1] = matDisStartTime.Hour > 12 ? 1 : 0;
 
-        array[2] = matDisStartTime.Hour - (int)(12 * array[1]);
+        array[2] = matDisStartTime.Hour - 12 * array[1];
 
         // End hour uses the start's AM/PM flag; a 10 to 14 window gives start 10 and end 14.
-        array[3] = doneTime.Hour - (int)(12 * array[1]);
+        array[3] = doneTime.Hour - 12 * array[1];
 
         // A 0.25 rate becomes 25; the cast truncates.
         array[4] = (int)(matDisPercent * 100);
