@@ -33,13 +33,13 @@ public class Store : VersionSave
         return cafes[type];
     }
 
-    public FacilityInfo Get(Pair<FacilityType, int> type)
+    public FacilityInfo Get(Pair<FacilityType, int> key)
     {
-        if (!facilites.ContainsKey(type))
+        if (!facilites.ContainsKey(key))
         {
             return null;
         }
-        return facilites[type];
+        return facilites[key];
     }
 
     public EmployeeInfo Get(EmployeeType type)
@@ -61,9 +61,9 @@ public class Store : VersionSave
 
     public void ForEach(Action<Pair<FacilityType, int>, FacilityInfo> action)
     {
-        foreach (Pair<FacilityType, int> type in facilites.Keys)
+        foreach (Pair<FacilityType, int> key in facilites.Keys)
         {
-            action.Invoke(type, facilites[type]);
+            action.Invoke(key, facilites[key]);
         }
     }
 
@@ -95,15 +95,15 @@ public class Store : VersionSave
     /// </summary>
     public void Add(FacilityInfo facil)
     {
-        Pair<FacilityType, int> type = new Pair<FacilityType, int>(facil.type, facil.floor);
+        Pair<FacilityType, int> key = new Pair<FacilityType, int>(facil.type, facil.floor);
 
-        if (facilites.ContainsKey(type))
+        if (facilites.ContainsKey(key))
         {
-            facilites[type] = facil;
+            facilites[key] = facil;
         }
         else
         {
-            facilites.Add(type, facil);
+            facilites.Add(key, facil);
         }
         StoreMng.Instance.Save();
     }
@@ -132,13 +132,13 @@ public class Store : VersionSave
     /// </summary>
     public void SetFacility(FacilityInfo facil, bool use)
     {
-        Pair<FacilityType, int> type = new Pair<FacilityType, int>(facil.type, facil.floor);
+        Pair<FacilityType, int> key = new Pair<FacilityType, int>(facil.type, facil.floor);
 
-        if (!facilites.ContainsKey(type))
+        if (!facilites.ContainsKey(key))
         {
             return;
         }
-        facilites[type].use = use;
+        facilites[key].use = use;
         StoreMng.Instance.Save();
     }
 
@@ -151,9 +151,9 @@ public class Store : VersionSave
         return false;
     }
 
-    public bool Has(Pair<FacilityType, int> type)
+    public bool Has(Pair<FacilityType, int> key)
     {
-        if (facilites.ContainsKey(type))
+        if (facilites.ContainsKey(key))
         {
             return true;
         }
