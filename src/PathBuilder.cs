@@ -30,14 +30,14 @@ public class PathBuilder
 		return string.Format(friendRootPath + "base/" + type.ToString());
 	}
 
-	public static string BuildPath(FriendType type, string str)
+	public static string BuildPath(FriendType type, string folder)
 	{
-		return string.Format(friendRootPath + str + type.ToString());
+		return string.Format(friendRootPath + folder + type.ToString());
 	}
 
-	public static string BuildPath(FriendType type, string str, string ver)
+	public static string BuildPath(FriendType type, string folder, string ver)
 	{
-		return string.Format(friendRootPath + str + type.ToString() + ver);
+		return string.Format(friendRootPath + folder + type.ToString() + ver);
 	}
 
 	/// <summary>
