@@ -49,9 +49,9 @@ namespace UnityEngine
     public struct Quaternion
     {
         public float x, y, z, w;
-        public static Quaternion Euler(float ex, float ey, float ez)
+        public static Quaternion Euler(float x, float y, float z)
         {
-            double half = ez * Math.PI / 360;
+            double half = z * Math.PI / 360;
             return new Quaternion { z = (float)Math.Sin(half), w = (float)Math.Cos(half) };
         }
     }
