@@ -97,8 +97,7 @@ public class TimeInfo : VersionSave
         TimeSpan time = Singleton<TimeMng>.Instance.ticketTimeInterval;
         // Goes negative once an interval has passed and GetTicketCount has not yet advanced
         // ticketTime.
-        TimeSpan remain = time.Subtract(DateTime.Now.Subtract(ticketTime));
-        return remain;
+        return time.Subtract(DateTime.Now.Subtract(ticketTime));
     }
     #endregion
 
@@ -253,9 +252,7 @@ public class TimeInfo : VersionSave
         TimeSpan time = Singleton<TimeMng>.Instance.findInterval;
 
         // Negative once the wait is over.
-        TimeSpan remainTime = time.Subtract(DateTime.Now.Subtract(lastFindTime));
-
-        return remainTime;
+        return time.Subtract(DateTime.Now.Subtract(lastFindTime));
     }
 
     /// <summary>
