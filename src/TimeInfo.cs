@@ -71,7 +71,7 @@ public class TimeInfo : VersionSave
         // the caps are discarded.
         ticketTime = ticketTime.AddSeconds(time.TotalSeconds * count);
 
-        // Caps regeneration at ticketLimit, then line 68 caps the total held at 15.
+        // Caps regeneration at ticketLimit, then the check below caps the total held at 15.
         count = count > Singleton<TimeMng>.Instance.ticketLimit ? Singleton<TimeMng>.Instance.ticketLimit : count;
 
         int originTicket = Singleton<InventoryMng>.Instance.Value.Ticket;
@@ -148,7 +148,7 @@ public class TimeInfo : VersionSave
     }
 
     /// <summary>
-    /// 獲得時間配列反環
+    /// 획득 시간 배열 반환
     /// [날짜], [시작 오전/오후] ,[시작 시간] ,[종료 시], [획득율] 반환
     /// </summary>
     public int[] GetDisTime()
@@ -218,9 +218,9 @@ public class TimeInfo : VersionSave
     }
     #endregion
 
-    #region 找到
+    #region 찾기
     /// <summary>
-    /// 找到가격 반환
+    /// 찾기 가격 반환
     /// </summary>
     public int FindCost
     {
