@@ -13,7 +13,7 @@ public class Barista : MonoBehaviour
     /// <summary>
     /// Tracks a pending WaitInterval so a new request cancels the old one instead of running two.
     /// </summary>
-    private bool isMove;
+    private bool isWaiting;
     private void Awake()
     {
         waitInterval = .5f;
@@ -25,9 +25,9 @@ public class Barista : MonoBehaviour
         type = info == null ? EmployeeType.A : info.type;
         img.sprite = stuff.GetSprite(type.ToString());
     }
-    public void ChangeMotion(string dest)
+    public void ChangeMotion(string motion)
     {
-        GetComponent<Image>().sprite = stuff.GetSprite(type.ToString() + dest);
+        GetComponent<Image>().sprite = stuff.GetSprite(type.ToString() + motion);
     }
     public void ChangeBarista(EmployeeType type)
     {
@@ -37,9 +37,9 @@ public class Barista : MonoBehaviour
     public void WaitAndBack(System.Action action = null)
     {
         // StopAllCoroutines drops the pending action, so only the latest callback ever runs.
-        if (isMove)
+        if (isWaiting)
             StopAllCoroutines();
-        isMove = true;
+        isWaiting = true;
         StartCoroutine(WaitInterval(action));
     }
     IEnumerator WaitInterval(System.Action action)
@@ -49,6 +49,6 @@ public class Barista : MonoBehaviour
         // motion.
         img.sprite = stuff.GetSprite(type.ToString());
         action?.Invoke();
-        isMove = false;
+        isWaiting = false;
     }
 }
