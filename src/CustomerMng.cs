@@ -13,10 +13,10 @@ public class CustomerMng : MonoBehaviour
     private readonly string customerPath = "prefab/friend/";
     private List<Transform> floors = new List<Transform>();
     private CafeType cafeType;
-    private int maxTable; //after upgrade
+    private int maxSeat; //after upgrade
     private int upgradeCnt;
     private readonly int[] customerInterval = new int[5] { 5, 7, 10, 12, 15 };
-    private List<Pair<Customer, int>> cuses = new List<Pair<Customer, int>>();
+    private List<Pair<Customer, int>> customers = new List<Pair<Customer, int>>();
     /// <summary>
     /// Index = floor * 10 + table * 2 + chair; indices 0, 1, 10, 11, 20 and 21 are only used when
     /// no other seat is free.
@@ -25,7 +25,7 @@ public class CustomerMng : MonoBehaviour
     private Coroutine customerRoutine;
     public void RemoveAll()
     {
-        foreach (var cus in cuses)
+        foreach (var cus in customers)
             cus.Left.RemoveOrder();
     }
     public void Init(CafeType cafeType, List<Transform> floors)
@@ -36,7 +36,7 @@ public class CustomerMng : MonoBehaviour
         this.floors = floors;
         if (customerRoutine != null)
             StopCoroutine(customerRoutine);
-        foreach (var cus in cuses)
+        foreach (var cus in customers)
         {
             // isStop is set before destroying so a StartComing call still in progress will not
             // start routines.
@@ -45,13 +45,13 @@ public class CustomerMng : MonoBehaviour
             Destroy(cus.Left.gameObject);
         }
         isSeat = new bool[30];
-        cuses.Clear();
+        customers.Clear();
         CustomerCome();
     }
     public void CustomerCome()
     {
         upgradeCnt = StoreMng.Instance.Value.Get(cafeType).upgrade.Count;
-        maxTable = (upgradeCnt + 1) * 10;
+        maxSeat = (upgradeCnt + 1) * 10;
         customerRoutine = StartCoroutine(CustomerRoutine());
     }
     IEnumerator CustomerRoutine()
@@ -64,44 +64,44 @@ public class CustomerMng : MonoBehaviour
             customerTime = 5;
             yield return new WaitForSeconds(customerTime);
             // 현재 손님 수에대한 clear 1
-            for (int i = 0; i < cuses.Count; i++)
-                if (cuses[i].Left == null) // 안 비워질 수도 있음
-                    isSeat[cuses[i].Right] = false;
-            cuses.RemoveAll((c) => { return c.Left == null; }); // List에서 제거
+            for (int i = 0; i < customers.Count; i++)
+                if (customers[i].Left == null) // 안 비워질 수도 있음
+                    isSeat[customers[i].Right] = false;
+            customers.RemoveAll((c) => { return c.Left == null; }); // List에서 제거
             // 손님 입장
             if (OrderMng.Instance.CountWaiter() <= 4)
-                if (cuses.Count != maxTable)
+                if (customers.Count != maxSeat)
                 {
                     // 손님 타입 검색
                     FriendType? type = MyFrdMng.Instance.Value.GetTypeByRandom();
                     if (type != null) // 손님 타입이 있을 때
-                        if (cuses.Find((c) => { return c.Left.type == type; }) == null) // 현재 손님 리스트에 해당 타입이 없을 때
+                        if (customers.Find((c) => { return c.Left.type == type; }) == null) // 현재 손님 리스트에 해당 타입이 없을 때
                         {
                             // 손님 타입으로 손님 불러오기
                             Customer customer = Instantiate(Resources.Load<Customer>(customerPath + type.ToString()));
                             customer.floors = floors;
                             customer.seat = seat;
                             // 진행
-                            int table = UnityEngine.Random.Range(2, maxTable); // 자신자리 ? 그 다음 : 2
+                            int seatIdx = UnityEngine.Random.Range(2, maxSeat); // 자신자리 ? 그 다음 : 2
                             // A start on a floor's first two seats moves past them, as the probe does.
-                            if (table % 10 < 2) table += 2;
-                            int tableSave = table;
+                            if (seatIdx % 10 < 2) seatIdx += 2;
+                            int startSeat = seatIdx;
                             bool first = true;
                             // Linear probe that skips each floor's first two seats and wraps to 2,
                             // stopping after a full loop back to the start.
-                            while (isSeat[table] && (table != tableSave || first)) // do while 문
+                            while (isSeat[seatIdx] && (seatIdx != startSeat || first)) // do while 문
                             {
                                 first = false;
-                                table++;
-                                if (table == maxTable) // 1층
-                                    table = 2;
-                                else if (table == 10) // 2층
-                                    table = 12;
-                                else if (table == 20) // 3층
-                                    table = 22;
+                                seatIdx++;
+                                if (seatIdx == maxSeat) // 1층
+                                    seatIdx = 2;
+                                else if (seatIdx == 10) // 2층
+                                    seatIdx = 12;
+                                else if (seatIdx == 20) // 3층
+                                    seatIdx = 22;
                             }
                             int[] seatNumbers = new int[6] { 0, 1, 10, 11, 20, 21 };
-                            if (isSeat[table])
+                            if (isSeat[seatIdx])
                             {
                                 // Fallback when every regular seat is full. This loop never ends
                                 // if all the reserved seats are taken too.
@@ -112,12 +112,12 @@ public class CustomerMng : MonoBehaviour
                                     if (idx == (upgradeCnt + 1) * 2)
                                         idx = 0;
                                 }
-                                table = seatNumbers[idx];
+                                seatIdx = seatNumbers[idx];
                             }
-                            cuses.Add(new Pair<Customer, int>(customer, table));
-                            isSeat[table] = true;
+                            customers.Add(new Pair<Customer, int>(customer, seatIdx));
+                            isSeat[seatIdx] = true;
                             // Decodes the seat index, e.g. 23 gives floor 2, table 1, chair 1.
-                            customer.StartComing((FriendType)type, cafeType, new int[3] { table / 10, (table - (table / 10) * 10) / 2, table % 2 });
+                            customer.StartComing((FriendType)type, cafeType, new int[3] { seatIdx / 10, (seatIdx - (seatIdx / 10) * 10) / 2, seatIdx % 2 });
                         }
                 }
         }
