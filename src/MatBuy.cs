@@ -16,7 +16,7 @@ public class MatBuy : MonoBehaviour
     private UnityEngine.UI.Text cntText;
 
     private int[] disTime = new int[5];
-    private float isDis;
+    private float disRate;
     private int cnt;
     private int price;
     private int unitPrice;
@@ -38,10 +38,10 @@ public class MatBuy : MonoBehaviour
     /// <summary>
     /// disTime holds five values: tomorrow flag, AM/PM, start hour, end hour, and percent.
     /// </summary>
-    public void Load(float isDis, int[] disTime)
+    public void Load(float disRate, int[] disTime)
     {
         this.disTime = disTime;
-        this.isDis = isDis;
+        this.disRate = disRate;
         SetDisText(discountText.GetComponent<UnityEngine.UI.Text>());
     }
 
@@ -54,7 +54,7 @@ public class MatBuy : MonoBehaviour
         noBerry.SetActive(false);
         // The unit price is rounded half up after the discount. With a price of 15 and a 10%
         // discount, 13.5 + 0.5 truncates to 14.
-        unitPrice = (int)(Singleton<MaterialMng>.Instance.Get(type).Price * (1 - isDis) + 0.5);
+        unitPrice = (int)(Singleton<MaterialMng>.Instance.Get(type).Price * (1 - disRate) + 0.5);
         cnt = 1;
         SetPrice();
         this.type = type;
