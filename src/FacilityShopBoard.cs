@@ -35,15 +35,15 @@ public class FacilityShopBoard : MonoBehaviour
     private bool buy;
     private int floor;
     private int upgradeFloor;
-    private bool up;
+    private bool resetScroll;
 
     private int upgrade;
     
     /// <summary>
-    /// Starts on floor 0. up=true makes the first Load reset the scroll position.
+    /// Starts on floor 0. resetScroll=true makes the first Load reset the scroll position.
     /// </summary>
     public void Init() {
-        up = true;
+        resetScroll = true;
         
         content = GameObject.Find("Content").GetComponent<RectTransform>();
         bill = transform.Find("Bill").gameObject;
@@ -88,9 +88,9 @@ public class FacilityShopBoard : MonoBehaviour
             }
             facilities.Clear();
             
-            // When up is false (a reload after Use), the scroll position and size are kept so the
-            // list does not jump. The flag is then reset.
-            if (up)
+            // When resetScroll is false (a reload after Use), the scroll position and size are kept
+            // so the list does not jump. The flag is then reset.
+            if (resetScroll)
             {
                 minLength = 1578.1f;
                 content.localPosition = new Vector2(0, 0);
@@ -98,30 +98,30 @@ public class FacilityShopBoard : MonoBehaviour
             }
             else
             {
-                up = true;
+                resetScroll = true;
             }
 
             Singleton<FacilityMng>.Instance.ForEach(info => {
                 if (info.cafeType == cafeType && info.floor == floor) {
-                    string type;
+                    string prefab;
                     // 1. 구매하였다면
                     if (Singleton<StoreMng>.Instance.Value.Has(new Pair<FacilityType, int>(info.type, floor)))
                     {
                         // 2. 구매하였고 사용중이라면
                         if (Singleton<StoreMng>.Instance.Value.Get(new Pair<FacilityType, int>(info.type, floor)).use)
                         {
-                            type = usedPrefab;
+                            prefab = usedPrefab;
                         }
                         // 3. 구매하였고 사용중이 아니라면
                         else
                         {
-                            type = usePrefab;
+                            prefab = usePrefab;
                         }
                     }
                     // 4. 구매하지 않았다면
                     else
                     {
-                        type = buyPrefab;
+                        prefab = buyPrefab;
                     }
 
                     FacilityUI facility;
@@ -129,13 +129,13 @@ public class FacilityShopBoard : MonoBehaviour
                     // at x=510, which then advances the row. Two 300-tall items end the row at
                     // length 350.
                     if (++cnt % 2 == 1) {
-                        facility = FacilityUI.BuildShop(info, "cafe" + ((int)cafeType), new Vector2(0, -length), content, type);
+                        facility = FacilityUI.BuildShop(info, "cafe" + ((int)cafeType), new Vector2(0, -length), content, prefab);
                         if (length + facility.rectTrans.sizeDelta.y > minLength) {
                             content.sizeDelta = new Vector2(973.9f, length + facility.rectTrans.sizeDelta.y);
                         }
                     }
                     else {
-                        facility = FacilityUI.BuildShop(info, "cafe" + ((int)cafeType), new Vector2(510f, -length), content, type);
+                        facility = FacilityUI.BuildShop(info, "cafe" + ((int)cafeType), new Vector2(510f, -length), content, prefab);
                         length += facility.rectTrans.sizeDelta.y + 50f;
                     }
                     facilities.Add(facility);
@@ -189,7 +189,7 @@ public class FacilityShopBoard : MonoBehaviour
         // scroll.
         cafeMng.UpdateCafeGO(Singleton<StoreMng>.Instance.Value.CurrentCafeType);
         
-        up = false;
+        resetScroll = false;
         Load(floor);
     }
 
