@@ -167,9 +167,7 @@ public class MakeBoard : Board, IPointerClickHandler
 
 
         // The tag set by SetPosition chooses which of the four barista motions plays.
-        string idx = go.tag;
-
-        barista.ChangeMotion(idx);
+        barista.ChangeMotion(go.tag);
 
         barista.WaitAndBack();
 

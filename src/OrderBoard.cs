@@ -198,11 +198,10 @@ public class OrderBoard : MonoBehaviour {
     {
         if (!menu.HasValue) return;
         mats = Singleton<MenuMng>.Instance.Get(menu.Value).Materials;
-        int cnt = mats.Count;
 
         // The hint holds four layouts, one for each ingredient count from one to four; other
         // counts show none.
-        switch (cnt)
+        switch (mats.Count)
         {
             case 1:
                 HintActive(0);
