@@ -207,9 +207,9 @@ public class MakeBoard : Board, IPointerClickHandler
     {
         // Tags cycle 1,2,3,4,1,... in list order, e.g. the fifth ingredient gets "1".
         int cnt = 1;
-        foreach (var meta in materials)
+        foreach (var material in materials)
         {
-            meta.gameObject.tag = cnt.ToString();
+            material.gameObject.tag = cnt.ToString();
 
             if (cnt == 4) cnt = 1;
             else cnt++;

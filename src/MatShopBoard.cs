@@ -46,9 +46,9 @@ public class MatShopBoard : MonoBehaviour, IPointerClickHandler {
         Singleton<MaterialMng>.Instance.ForEach(cafeMng.curCafe.type, meta => {
             // Items are laid out horizontally, and the content widens only once the total width
             // passes minLength.
-            MaterialUI tmp = MaterialUI.BuildDiff(meta, new Vector2(length, 0), content);
-            mats.Add(tmp);
-            length += tmp.rectTrans.sizeDelta.x;
+            MaterialUI material = MaterialUI.BuildDiff(meta, new Vector2(length, 0), content);
+            mats.Add(material);
+            length += material.rectTrans.sizeDelta.x;
             if (length > minLength) {
                 content.sizeDelta = new Vector2(length, 597f);
             }

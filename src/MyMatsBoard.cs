@@ -32,9 +32,9 @@ public class MyMatsBoard : Board {
             }
         });
 
-        var game = mats.Select(go => go.gameObject);
+        var gos = mats.Select(go => go.gameObject);
 
-        Load(game.ToArray(), prefabPath, 10f, 10f, null, last);
+        Load(gos.ToArray(), prefabPath, 10f, 10f, null, last);
     }
 
     /// <summary>
