@@ -32,20 +32,20 @@ public class OrderMng : Singleton<OrderMng>
         else
             now.who.WrongOrderGet();
         while (!ok && Front() != null && Front().who == now.who) orderQue.Dequeue();
-        Bill tmp = Front();
+        Bill next = Front();
         // Only when the front belongs to a new customer do the line and bubbles move; a second
         // bill from the same customer is shown by OrderGet.
-        if (tmp != null)
-            if (now.who.type != tmp.who.type)
+        if (next != null)
+            if (now.who.type != next.who.type)
             {
-                tmp.who.ShowOrder();
-                Customer save = null;
+                next.who.ShowOrder();
+                Customer last = null;
                 foreach (Bill bill in orderQue)
                 {
-                    if (bill.who != save)
+                    if (bill.who != last)
                     {
-                        save = bill.who;
-                        save.StepForward();
+                        last = bill.who;
+                        last.StepForward();
                     }
                 }
             }
@@ -57,13 +57,13 @@ public class OrderMng : Singleton<OrderMng>
     public int CountWaiter()
     {
         int cnt = 0;
-        Customer save = null;
+        Customer last = null;
         foreach (Bill bill in orderQue)
         {
-            if (bill.who != save)
+            if (bill.who != last)
             {
                 cnt++;
-                save = bill.who;
+                last = bill.who;
             }
         }
         return cnt;
