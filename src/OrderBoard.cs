@@ -110,14 +110,14 @@ public class OrderBoard : MonoBehaviour {
     /// </summary>
     void Mark(int done)
     {
-        GameObject menuGO = new GameObject();
-        RectTransform imgRect = menuGO.AddComponent<RectTransform>();
+        GameObject markGO = new GameObject();
+        RectTransform imgRect = markGO.AddComponent<RectTransform>();
         imgRect.SetParent(orderedMenu[0].transform, false);
 
         imgRect.sizeDelta = new Vector2(200, 200);
         imgRect.localPosition = new Vector2(0, -100);
         imgRect.pivot = new Vector2(0, 1);
-        menuGO.AddComponent<Image>().sprite = stuff.GetSprite(done.ToString());
+        markGO.AddComponent<Image>().sprite = stuff.GetSprite(done.ToString());
 
         StartCoroutine(WaitSeconds(0.5f, () =>
         {
