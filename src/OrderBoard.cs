@@ -110,14 +110,14 @@ public class OrderBoard : MonoBehaviour {
     /// </summary>
     void Mark(int done)
     {
-        GameObject menuGO = new GameObject();
-        RectTransform imgRect = menuGO.AddComponent<RectTransform>();
+        GameObject markGO = new GameObject();
+        RectTransform imgRect = markGO.AddComponent<RectTransform>();
         imgRect.SetParent(orderedMenu[0].transform, false);
 
         imgRect.sizeDelta = new Vector2(200, 200);
         imgRect.localPosition = new Vector2(0, -100);
         imgRect.pivot = new Vector2(0, 1);
-        menuGO.AddComponent<Image>().sprite = stuff.GetSprite(done.ToString());
+        markGO.AddComponent<Image>().sprite = stuff.GetSprite(done.ToString());
 
         StartCoroutine(WaitSeconds(0.5f, () =>
         {
@@ -198,11 +198,10 @@ public class OrderBoard : MonoBehaviour {
     {
         if (!menu.HasValue) return;
         mats = Singleton<MenuMng>.Instance.Get(menu.Value).Materials;
-        int cnt = mats.Count;
 
         // The hint holds four layouts, one for each ingredient count from one to four; other
         // counts show none.
-        switch (cnt)
+        switch (mats.Count)
         {
             case 1:
                 HintActive(0);
