@@ -58,7 +58,7 @@ public class BabysitterBoard : MonoBehaviour
 		bubble = new Transform[6];
 		levelG = transform.Find("Level").gameObject;
 		info = transform.Find("Info").gameObject;
-		gameDone = GameObject.Find("GameDone").gameObject;
+		gameDone = GameObject.Find("GameDone");
 		pause = transform.Find("Pause").gameObject;
 		success = transform.Find("Success").gameObject;
 		// InitValue increments this before the first level, so 14 becomes 15.

@@ -37,7 +37,7 @@ public class DeliveryBoard : MonoBehaviour
         // Only the lowest uncleared box can reach the floor first, since boxes start 180 apart and
         // fall at one speed; it sits at child index clearCnt because cleared boxes are hidden, not
         // destroyed.
-        if (box.GetChild(clearCnt).transform.localPosition.y <= -1580)
+        if (box.GetChild(clearCnt).localPosition.y <= -1580)
             FailGame();
     }
 
@@ -53,7 +53,7 @@ public class DeliveryBoard : MonoBehaviour
     {
         // The input action flips between Pause and Play, so one input toggles the game.
         input.action = () => { Pause(); };
-        box = transform.Find("Box").transform;
+        box = transform.Find("Box");
         truck1 = transform.Find("Truck1").gameObject; truck2 = transform.Find("Truck2").gameObject; truck3 = transform.Find("Truck3").gameObject;
         levelG = transform.Find("Level").gameObject; gameDone = transform.parent.Find("GameDone").gameObject; pause = transform.Find("Pause").gameObject;
         block = transform.Find("Block").gameObject;

@@ -50,12 +50,12 @@ public class FriendInfo : MonoBehaviour
     {
         friendPos = transform.Find("FriendPos").GetComponent<Image>();
         nameObj = transform.Find("Name").GetComponent<Text>();
-        storyBtns = transform.Find("StoryBtn").transform;
+        storyBtns = transform.Find("StoryBtn");
 
         storyBoard = transform.parent.Find("Story").GetComponent<StoryBoard>();
         storyBoard.Init();
         storyText = GameObject.Find("StoryText").GetComponent<Text>();
-        btnStory = GameObject.Find("BtnStory").gameObject;
+        btnStory = GameObject.Find("BtnStory");
 
         friendshipText = GameObject.Find("FriendshipText").GetComponent<Text>();
         happinessText = GameObject.Find("HappinessText").GetComponent<Text>();

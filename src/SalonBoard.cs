@@ -57,9 +57,9 @@ public class SalonBoard : MonoBehaviour
             Pause();
         };
 
-        gameDone = GameObject.Find("GameDone").gameObject;
-        pause = GameObject.Find("Pause").gameObject;
-        title = GameObject.Find("Title").gameObject;
+        gameDone = GameObject.Find("GameDone");
+        pause = GameObject.Find("Pause");
+        title = GameObject.Find("Title");
         info = transform.Find("Info").gameObject;
         // Index 1 skips the Info object's own Image, since GetComponentsInChildren includes the
         // parent.

@@ -63,7 +63,7 @@ public class SandwichBoard : MonoBehaviour
         levelG = transform.Find("Level").gameObject;
         success = transform.Find("Success").gameObject;
         pause = transform.Find("Pause").gameObject;
-        gameDone = GameObject.Find("GameDone").gameObject;
+        gameDone = GameObject.Find("GameDone");
 
         success.SetActive(false);
         pause.SetActive(false);
